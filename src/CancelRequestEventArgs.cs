@@ -1,0 +1,7 @@
+/// <summary>
+/// Cancel flag event args that default to not cancelled.
+/// </summary>
+internal sealed class CancelRequestEventArgs(bool cancel = false) : System.ComponentModel.CancelEventArgs(cancel)
+{
+
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+internal static class NetworkTable
+{
+	public static Dictionary<int, CodePair> Entries;
+
+	public static Dictionary<int, int> CodeMap;
+
+	static NetworkTable()
+	{
+		if (!SqliteHelper.QueryFile(AppPaths.UnitsFile, StringDecoder.czy(-1747112081), new Action<DataTable>(NetworkTable.LoadEntries)))
+		{
+			NetworkTable.Entries = new Dictionary<int, CodePair>(0);
+			NetworkTable.CodeMap = new Dictionary<int, int>(0);
+		}
+	}
+
+	internal static void LoadEntries(DataTable table)
+	{
+		DataRowCollection rows = table.Rows;
+		NetworkTable.Entries = new Dictionary<int, CodePair>(rows.Count);
+		NetworkTable.CodeMap = new Dictionary<int, int>(rows.Count);
+		for (int i = 0; i < rows.Count; i++)
+		{
+			DataRow dataRow = rows[i];
+			int num = (int)dataRow[0];
+			NetworkTable.Entries.Add(num, CodePair.Of((int)dataRow[1], (int)dataRow[2]));
+			NetworkTable.CodeMap.Add(num, (int)dataRow[3]);
+		}
+	}
+}
