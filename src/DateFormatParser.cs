@@ -10,7 +10,7 @@ internal static class DateFormatParser
 {
     /// <summary>
     /// Groups indexed 0 to 3, the index is the format number used by TryParseDates and
-    /// SelectDateFormat. The "{0}" slot is never filled here, so parsing sees it as literal text.
+    /// SelectDateFormat. The "{0}" slot is filled with '/', the separator that '-' is turned into.
     /// </summary>
     public static readonly string[][] DateFormats =
     {
@@ -84,7 +84,7 @@ internal static class DateFormatParser
         {
             for (int t = 0; t < timeFormats.Length; t++)
             {
-                string format = dateFormats[d] + timeFormats[t];
+                string format = string.Format(dateFormats[d] + timeFormats[t], '/');
                 int v = 0;
                 for (; v < values.Length; v++)
                 {

@@ -69,8 +69,8 @@ static class SpreadsheetExporter
         else
         {
             // The extension is appended when missing, so "report" with Xlsx becomes
-            // "report*.xlsx". The literal '*' comes from the glob pattern in FileExtensions.
-            extension = FileExtensions[(int)format];
+            // "report.xlsx". The '*' of the glob pattern in FileExtensions is left out.
+            extension = FileExtensions[(int)format].Replace("*", string.Empty);
             if (!filePath.EndsWith(extension, System.StringComparison.OrdinalIgnoreCase))
             {
                 filePath = filePath + extension;

@@ -36,7 +36,7 @@ internal static class SqliteHelper
 
         System.Data.SQLite.SQLiteConnectionStringBuilder _ = new()
         {
-            DataSource = value,
+            DataSource = value.Replace('\\', System.IO.Path.DirectorySeparatorChar),
             SyncMode = System.Data.SQLite.SynchronizationModes.Off,
             JournalMode = System.Data.SQLite.SQLiteJournalModeEnum.Off
         };

@@ -1,0 +1,26 @@
+using System.Linq;
+using SharpConfig;
+
+/// <summary>
+/// File-format defaults for SpreadsheetImporter: CSV separators, known extensions and the sheet
+/// name prefix.
+/// </summary>
+internal static class FormatConfig
+{
+    /// <summary>Default CSV separator candidates.</summary>
+    public static readonly char[] cna = { ',', ';', '\t', '|' };
+
+    /// <summary>Extensions StripKnownExtension removes, compared case-sensitively.</summary>
+    public static readonly string[] cmy = { ".xlsx", ".xls", ".csv", ".pdf", ".html5", ".html", ".htm", ".xml", ".XLSX", ".XLS", ".CSV", ".PDF", ".HTML5", ".HTML", ".HTM", ".XML" };
+
+    /// <summary>Sheet-name prefix NormalizeSheetName removes.</summary>
+    public const string cmz = "Sheet";
+
+    /// <summary>
+    /// The default separators plus the characters of extra, less those of negative.
+    /// </summary>
+    public static char[] cnc(Setting extra, Setting negative)
+    {
+        return cna.Union(extra.StringValue).Except(negative.StringValue).ToArray();
+    }
+}

@@ -1,0 +1,22 @@
+// A short code (a service number such as 100), named from the FIPS table.
+sealed class TaggedEntry : CodedText
+{
+	public TaggedEntry()
+	{
+		cqk = 7;
+	}
+
+	public override string ToString()
+	{
+		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, cql, cqm);
+	}
+
+	/// <summary>
+	/// Expects "code~text"; input without a tilde throws.
+	/// </summary>
+	public static TaggedEntry Parse(string text)
+	{
+		string[] parts = text.Split('~');
+		return new TaggedEntry { cql = IntNumberParser.ParseInt(parts[0]), cqm = parts[1] };
+	}
+}

@@ -1,0 +1,65 @@
+// A 10-digit number of a special series (neither mobile nor landline), named from a small table.
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+sealed class TrunkParser : CodedText
+{
+	/// <summary>
+	/// Series prefix (2 to 5 digits) to its name; empty when the table cannot be read.
+	/// </summary>
+	static readonly Dictionary<int, string> series = new Dictionary<int, string>();
+
+	static TrunkParser()
+	{
+		SqliteHelper.QueryFile(AppPaths.DataExportFile, "SELECT prefix, name FROM TrunkSeries;", table =>
+		{
+			foreach (DataRow row in table.Rows)
+			{
+				series.Add((int)row[0], (string)row[1]);
+			}
+		});
+	}
+
+	private TrunkParser()
+	{
+		cqk = 8;
+	}
+
+	/// <summary>
+	/// Claims the number when its first 2 to 5 digits are a listed series; the shortest listed
+	/// prefix wins.
+	/// </summary>
+	public static bool crr(string text, out CodedText value, bool validate)
+	{
+		value = null;
+		if (validate && (text == null || text.Length != 10 || !text.All(CharClassifier.IsDigit)))
+		{
+			return false;
+		}
+		for (int length = 2; length <= 5; length++)
+		{
+			int code = IntNumberParser.ParseInt(text, 0, length);
+			if (series.TryGetValue(code, out string name))
+			{
+				value = new TrunkParser { cql = code, cqm = name };
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public override string ToString()
+	{
+		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, cql, cqm);
+	}
+
+	/// <summary>
+	/// Expects "code~text"; input without a tilde throws.
+	/// </summary>
+	public static TrunkParser crs(string text)
+	{
+		string[] parts = text.Split('~');
+		return new TrunkParser { cql = IntNumberParser.ParseInt(parts[0]), cqm = parts[1] };
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The kind of value a StringTables resource holds.
+/// </summary>
+internal enum mt
+{
+    Text,
+    Number
+}
