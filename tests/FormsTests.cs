@@ -27,13 +27,13 @@ public class FormsTests
     static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 
     /// <summary>Runs the steps from a timer while a modal loop runs; a failing step, or a form still open 5 s after the steps, closes the open forms and fails the test afterwards.</summary>
-    static T WhileModal<T>(Func<T> modal, params Func<bool>[] steps)
+    static T WhileModal<T>(Func<T> modal, params Action[] steps)
     {
         int n = 0, idle = 0; Exception error = null;
         var timer = new System.Windows.Forms.Timer { Interval = 200 };
         timer.Tick += (s, e) =>
         {
-            try { if (n < steps.Length) { if (steps[n]()) n++; } else if (++idle > 25) throw new Exception("still open"); }
+            try { if (n < steps.Length) steps[n++](); else if (++idle > 25) throw new Exception("still open"); }
             catch (Exception x) { error = x; timer.Stop(); foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close(); }
         };
         timer.Start();
@@ -51,7 +51,7 @@ public class FormsTests
                 new BrowseDialog(new ValueRule("Folder") { DefaultValue = "/tmp" }),
                 new ExportOptionsForm("/tmp/out.xlsx", table),
                 new SelectionDialog("Pick", new[] { "a", "b" }),
-                new WaitingForm("Wait", () => Thread.Sleep(300)),
+                new WaitingForm("Wait", () => Thread.Sleep(1000)),
                 new PdfViewerForm(),
             };
             foreach (Form form in forms)
@@ -65,6 +65,12 @@ public class FormsTests
                 {
                     Assert.True(c.Visible, form.Name + ": " + c.Name);
                     Assert.Same(form, c.FindForm());
+                }
+                if (form is PdfViewerForm)
+                {
+                    var menu = Field<RadPdfViewer>(form, "radPdfViewer1").PdfViewerElement.ContextMenu;
+                    menu.Show(form, 10, 10);
+                    Assert.False(menu.Visible);
                 }
                 // The waiting form closes itself when its action ends.
                 for (int i = 0; i < 100 && form.Visible && form is WaitingForm; i++) { Thread.Sleep(50); Application.DoEvents(); }
@@ -94,8 +100,8 @@ public class FormsTests
             MethodInfo dbl = typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
             Action<System.Drawing.Point> doubleClick = p => dbl.Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0) });
             DialogResult result = WhileModal(dialog.ShowDialog,
-                () => { doubleClick(new System.Drawing.Point(5, box.ClientSize.Height - 3)); Assert.True(dialog.Visible); Assert.Null(dialog.Tag); return true; },
-                () => { var r = box.GetItemRectangle(2); doubleClick(new System.Drawing.Point(r.X + 5, r.Y + r.Height / 2)); return true; });
+                () => { doubleClick(new System.Drawing.Point(5, box.ClientSize.Height - 3)); Assert.True(dialog.Visible); Assert.Null(dialog.Tag); },
+                () => { var r = box.GetItemRectangle(2); doubleClick(new System.Drawing.Point(r.X + 5, r.Y + r.Height / 2)); });
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(2, dialog.Tag);
         });
@@ -131,7 +137,6 @@ public class FormsTests
                 captions = buttons.Select(b => b.Text).OrderBy(t => t).ToArray();
                 Assert.Contains(Descendants(box), c => c.Text == "Please confirm the selection?");
                 buttons.Single(b => b.DialogResult == DialogResult.No).PerformClick();
-                return true;
             });
             Assert.Equal(DialogResult.No, result);
             Assert.Equal(new[] { "No", "Yes" }, captions);

@@ -49,6 +49,7 @@ public class SpreadsheetTests
     public void CsvImportFindsTheSeparatorAndKeepsQuotedFieldsAndNumbersAsText()
     {
         var file = TempFile("data.csv");
+        // Text files carry a byte-order mark: without one the importer re-encodes with Encoding.Default, which on Mono adds one.
         File.WriteAllText(file, "Name;Place;Code\r\n\"Smith; \"\"J\"\"\nline\";Delhi;007\r\nAnn;Pune, West;010\r\nBob;Agra;1.50\r\n\r\nAfter;the;" + new string('x', 40) + "\r\n", new UTF8Encoding(true));
         File.WriteAllText(file + ".ini", "[SEPARATORS]\r\nALLOW_NEWLINE = true\r\n");
         var table = Import(file, ExportFormat2.CSV, out _);

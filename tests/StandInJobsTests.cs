@@ -49,6 +49,7 @@ public class StandInJobsTests
         Assert.Contains("key = {a, b}", File.ReadAllText(DataPathResolver.DataDirectory));
         Directory.Delete(folder);
         Assert.Equal(AppPaths.ExportDirectory, DataPathResolver.ResolveDataDirectory());
+        File.Delete(DataPathResolver.DataDirectory);
     }
 
     [Fact]
@@ -68,12 +69,12 @@ public class StandInJobsTests
     public void HtmlFragmentImportsAsTableThroughTheScriptHost()
     {
         var file = Path.Combine(TempFolder(), "fragment.htm");
-        File.WriteAllText(file, "<table>\r\n<tr><th>Number</th><th>City</th></tr>\r\n<tr><td>0221234567</td><td>Pune</td></tr>\r\n<tr><td>0117654321</td><td>Delhi</td></tr>\r\n</table>\r\n");
+        File.WriteAllText(file, "<table>\r\n<tr><th>Number</th><th>City</th></tr>\r\n<tr><td>9822123456</td><td>Pune</td></tr>\r\n<tr><td>9811765432</td><td>Delhi</td></tr>\r\n</table>\r\n", new System.Text.UTF8Encoding(true));
         Assert.True(SpreadsheetImporter.TryDetectFileType(file, out ExportFormat2 format));
         Assert.Equal(ExportFormat2.HTMLX, format);
         Assert.True(SpreadsheetImporter.LoadSheet(file, format, false, true, false, out var table, out _, 0, true));
         Assert.Equal(new[] { "Number", "City" }, table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
-        Assert.Equal(new object[] { "0117654321", "Delhi" }, table.Rows[1].ItemArray);
+        Assert.Equal(new object[] { "9811765432", "Delhi" }, table.Rows[1].ItemArray);
     }
 
     [Fact]

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace Telerik.WinControls.Primitives
@@ -80,14 +79,12 @@ namespace Telerik.WinControls.UI
     /// <summary>A radio button; checking one unchecks the other RadRadioButtons beside it.</summary>
     public class RadRadioButton : RadHostControl<RadioButton>
     {
-        public event EventHandler ToggleStateChanged;
         public RadRadioButton()
         {
             Inner.CheckedChanged += (s, e) =>
             {
                 if (Inner.Checked && Parent != null)
                     foreach (Control c in Parent.Controls) if (c is RadRadioButton r && r != this) r.IsChecked = false;
-                ToggleStateChanged?.Invoke(this, e);
             };
         }
         public bool IsChecked { get => Inner.Checked; set => Inner.Checked = value; }
@@ -115,7 +112,6 @@ namespace Telerik.WinControls.UI
         internal RadListDataItemCollection Owner;
         public RadListDataItem(string text) { Text = text; }
         public string Text { get; set; }
-        public object Value { get; set; }
         /// <summary>The row of this item in its list, -1 when in none.</summary>
         public int Index => Owner == null ? -1 : Owner.IndexOf(this);
         public override string ToString() => Text;
@@ -125,8 +121,7 @@ namespace Telerik.WinControls.UI
     {
         readonly ListBox box;
         internal RadListDataItemCollection(ListBox box) { this.box = box; }
-        public void Add(string text) => Add(new RadListDataItem(text));
-        public void AddRange(IEnumerable<string> texts) { foreach (string t in texts) Add(t); }
+        public void AddRange(IEnumerable<string> texts) { foreach (string t in texts) Add(new RadListDataItem(t)); }
         protected override void InsertItem(int index, RadListDataItem item) { item.Owner = this; base.InsertItem(index, item); box.Items.Insert(index, item); }
         protected override void RemoveItem(int index) { this[index].Owner = null; base.RemoveItem(index); box.Items.RemoveAt(index); }
         protected override void SetItem(int index, RadListDataItem item) { RemoveItem(index); InsertItem(index, item); }
@@ -142,13 +137,10 @@ namespace Telerik.WinControls.UI
         {
             Items = new RadListDataItemCollection(Inner);
             Inner.IntegralHeight = false;
-            Inner.SelectedIndexChanged += (s, e) => SelectedIndexChanged?.Invoke(this, e);
             Inner.MouseDoubleClick += (s, e) => { Point p = PointToClient(Inner.PointToScreen(e.Location)); OnMouseDoubleClick(new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta)); };
         }
-        public event EventHandler SelectedIndexChanged;
         public RadListDataItemCollection Items { get; }
         public int SelectedIndex { get => Inner.SelectedIndex; set => Inner.SelectedIndex = value; }
-        public RadListDataItem SelectedItem => Inner.SelectedItem as RadListDataItem;
         public void BeginUpdate() => Inner.BeginUpdate();
         public void EndUpdate() => Inner.EndUpdate();
         protected internal override RadElement ElementAt(Point point)
@@ -177,14 +169,12 @@ namespace Telerik.WinControls.UI
         int offset;
         public RadWaitingBar() { timer.Tick += (s, e) => { offset = (offset + 4) % Math.Max(1, Width); Invalidate(); }; }
         public Collection<WaitingBarIndicatorElement> WaitingIndicators { get; } = new Collection<WaitingBarIndicatorElement>();
-        public bool IsWaiting => timer.Enabled;
         public int IndicatorOffset => offset;
         public void StartWaiting() => timer.Start();
-        public void StopWaiting() { timer.Stop(); offset = 0; Invalidate(); }
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, 0, Width - 1, Height - 1);
-            if (!IsWaiting) return;
+            if (!timer.Enabled) return;
             int n = Math.Max(1, WaitingIndicators.Count);
             for (int i = 0; i < n; i++)
             {
@@ -315,8 +305,7 @@ namespace Telerik.WinControls.UI
         public RadRibbonBarElement RibbonBarElement { get; } = new RadRibbonBarElement();
         public bool ShowExpandButton { get => showExpand; set { showExpand = value; Invalidate(); } }
         public bool CollapseRibbonOnTabDoubleClick { get; set; } = true;
-        public bool Expanded { get => expanded; set { expanded = value; Height = value ? 140 : 50; } }
-        protected override void OnDoubleClick(EventArgs e) { if (CollapseRibbonOnTabDoubleClick) Expanded = !Expanded; base.OnDoubleClick(e); }
+        protected override void OnDoubleClick(EventArgs e) { if (CollapseRibbonOnTabDoubleClick) { expanded = !expanded; Height = expanded ? 140 : 50; } base.OnDoubleClick(e); }
         protected override void OnPaint(PaintEventArgs e)
         {
             var g = e.Graphics; int x = 4;

@@ -11,13 +11,11 @@ namespace Telerik.WinControls
     /// <summary>A visual part of a control; setting a property raises Changed so the owner can show it.</summary>
     public partial class RadElement
     {
-        ElementVisibility visibility; Size minSize; Padding padding; string text = string.Empty;
+        ElementVisibility visibility; Size minSize; Padding padding;
         public event EventHandler Changed;
-        public object Tag { get; set; }
         public ElementVisibility Visibility { get => visibility; set { visibility = value; OnChanged(); } }
         public Size MinSize { get => minSize; set { minSize = value; OnChanged(); } }
         public Padding Padding { get => padding; set { padding = value; OnChanged(); } }
-        public virtual string Text { get => text; set { text = value ?? string.Empty; OnChanged(); } }
         public bool IsVisible => visibility == ElementVisibility.Visible;
         protected virtual void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
     }
@@ -27,12 +25,10 @@ namespace Telerik.WinControls
     {
         readonly Control owner;
         public RootRadElement(Control owner) { this.owner = owner; }
-        public Control Control => owner;
         public bool ApplyShapeToControl { get; set; }
         protected override void OnChanged()
         {
             owner.MinimumSize = MinSize;
-            if (owner is RadControl) owner.Visible = Visibility != ElementVisibility.Collapsed;
             base.OnChanged();
         }
     }
@@ -42,8 +38,6 @@ namespace Telerik.WinControls
     {
         readonly RadControl control;
         public ComponentElementTree(RadControl control) { this.control = control; }
-        public RootRadElement RootElement => control.RootElement;
-        public Control Control => control;
         public RadElement GetElementAtPoint(Point point) => control.ElementAt(point);
     }
 
@@ -52,13 +46,11 @@ namespace Telerik.WinControls
     {
         public static bool EnableSvgImages { get; set; } = true;
         RootRadElement root; ComponentElementTree tree;
-        public RadControl() { DoubleBuffered = true; }
         public RootRadElement RootElement => root ?? (root = new RootRadElement(this));
         public ComponentElementTree ElementTree => tree ?? (tree = new ComponentElementTree(this));
         public string ThemeName { get; set; }
-        public bool IsInitializing { get; private set; }
-        public virtual void BeginInit() => IsInitializing = true;
-        public virtual void EndInit() => IsInitializing = false;
+        public virtual void BeginInit() { }
+        public virtual void EndInit() { }
         /// <summary>The element under a client point; the root when no part is hit.</summary>
         protected internal virtual RadElement ElementAt(Point point) => RootElement;
     }

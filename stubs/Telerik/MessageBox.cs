@@ -1,4 +1,5 @@
 // Stand-in for Telerik UI for WinForms RadMessageBox and its localization provider, on System.Windows.Forms.
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
@@ -54,31 +55,29 @@ namespace Telerik.WinControls
             new[] { DialogResult.Yes, DialogResult.No }, new[] { DialogResult.Retry, DialogResult.Cancel }
         };
 
-        static string Id(DialogResult r) => r == DialogResult.OK ? RadMessageStringID.OKButton : r + "Button";
-
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, RadMessageIcon icon, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)
         {
-            using (var form = new RadForm { Text = caption ?? string.Empty, FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Name = "RadMessageBox" })
+            using (var form = new RadForm { Text = caption ?? string.Empty, FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, Name = "RadMessageBox" })
             {
-                var body = new TableLayoutPanel { AutoSize = true, ColumnCount = 2, Padding = new Padding(10), Dock = DockStyle.Fill };
                 Icon ic = icon == RadMessageIcon.Info ? SystemIcons.Information : icon == RadMessageIcon.Question ? SystemIcons.Question : icon == RadMessageIcon.Exclamation ? SystemIcons.Warning : icon == RadMessageIcon.Error ? SystemIcons.Error : null;
-                body.Controls.Add(new PictureBox { Name = "icon", Image = ic?.ToBitmap(), Size = new Size(36, 36), Visible = ic != null }, 0, 0);
-                body.Controls.Add(new Label { Name = "text", Text = text ?? string.Empty, AutoSize = true, MaximumSize = new Size(500, 0), Margin = new Padding(6, 10, 6, 10) }, 1, 0);
-                var row = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Dock = DockStyle.Fill };
-                body.Controls.Add(row, 0, 1); body.SetColumnSpan(row, 2);
+                int x = ic == null ? 12 : 56;
+                if (ic != null) form.Controls.Add(new PictureBox { Name = "icon", Image = ic.ToBitmap(), Bounds = new Rectangle(12, 12, 32, 32) });
+                var label = new Label { Name = "text", Text = text ?? string.Empty, AutoSize = true, MaximumSize = new Size(500, 0), Location = new Point(x, 20) };
+                form.Controls.Add(label);
                 var results = Sets[(int)buttons];
                 var made = new RadButton[results.Length];
-                for (int i = results.Length - 1; i >= 0; i--)
+                int top = Math.Max(52, label.Bottom + 16), width = Math.Max(label.Right + 12, results.Length * 81 + 18);
+                for (int i = 0; i < results.Length; i++)
                 {
-                    made[i] = new RadButton { DialogResult = results[i], Size = new Size(75, 24), Name = results[i].ToString(),
-                        Text = Localization.LocalizationProvider<RadMessageLocalizationProvider>.CurrentProvider.GetLocalizedString(Id(results[i])) };
-                    row.Controls.Add(made[i]);
+                    made[i] = new RadButton { DialogResult = results[i], Bounds = new Rectangle(width - (results.Length - i) * 81 - 6, top, 75, 24), Name = results[i].ToString(),
+                        Text = Localization.LocalizationProvider<RadMessageLocalizationProvider>.CurrentProvider.GetLocalizedString(results[i] + "Button") };
+                    form.Controls.Add(made[i]);
                     if (results[i] == DialogResult.Cancel) form.CancelButton = made[i];
                 }
+                form.ClientSize = new Size(width, top + 36);
                 int d = defaultButton == MessageBoxDefaultButton.Button3 ? 2 : defaultButton == MessageBoxDefaultButton.Button2 ? 1 : 0;
                 form.AcceptButton = made[d < made.Length ? d : 0];
                 form.Shown += (s, e) => ((Control)form.AcceptButton).Focus();
-                form.Controls.Add(body);
                 return form.ShowDialog();
             }
         }

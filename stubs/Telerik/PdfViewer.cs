@@ -23,7 +23,7 @@ namespace Telerik.WinControls.UI
     /// <summary>Shows a loaded document as a page sheet (as wide as the view when FitToWidth) with its page count and byte count, and a page list when EnableThumbnails.</summary>
     public class RadPdfViewer : RadControl
     {
-        readonly Label sheet = new Label { BackColor = Color.White, BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.MiddleCenter };
+        readonly Label sheet = new Label { BackColor = Color.White, BorderStyle = BorderStyle.FixedSingle, TextAlign = ContentAlignment.TopCenter };
         readonly ListBox thumbs = new ListBox { Dock = DockStyle.Left, Visible = false };
         readonly Panel view = new Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = SystemColors.ControlDark };
         bool fit, thumbnails; FixedDocumentViewerMode mode = FixedDocumentViewerMode.TextSelection;
@@ -39,7 +39,7 @@ namespace Telerik.WinControls.UI
         public event EventHandler DocumentLoaded;
         public RadPdfViewerElement PdfViewerElement { get; } = new RadPdfViewerElement();
         public int PageCount { get; private set; }
-        public long DocumentLength { get; private set; }
+        long DocumentLength { get; set; }
         public bool FitToWidth { get => fit; set { fit = value; Arrange(); } }
         public bool EnableThumbnails { get => thumbnails; set { thumbnails = value; thumbs.Visible = value; } }
         public float ThumbnailsScaleFactor { get; set; } = 0.15f;
@@ -67,8 +67,8 @@ namespace Telerik.WinControls.UI
         void Arrange()
         {
             thumbs.Width = Math.Max(40, (int)(Width * ThumbnailsScaleFactor));
-            int w = fit ? Math.Max(50, view.ClientSize.Width - 20) : 595;
-            sheet.Bounds = new Rectangle(Math.Max(10, (view.ClientSize.Width - w) / 2), 10, w, w * 842 / 595);
+            int w = fit ? Math.Max(50, view.ClientSize.Width - 20 - SystemInformation.VerticalScrollBarWidth) : 595;
+            sheet.Bounds = new Rectangle(Math.Max(10, (view.ClientSize.Width - w) / 2) + view.AutoScrollPosition.X, 10 + view.AutoScrollPosition.Y, w, w * 842 / 595);
         }
     }
 }

@@ -79,7 +79,6 @@ namespace Telerik.WinControls.UI
             Display();
         }
         RadCalendar Calendar => DateTimePickerElement.GetCurrentBehavior().Calendar;
-        public event EventHandler ValueChanged;
         public RadDateTimePickerElement DateTimePickerElement { get; }
         public DateTime Value
         {
@@ -87,8 +86,8 @@ namespace Telerik.WinControls.UI
             set
             {
                 if (value < min || value > max) throw new ArgumentOutOfRangeException(nameof(Value));
-                bool changed = this.value != value; this.value = value; Display();
-                if (changed) ValueChanged?.Invoke(this, EventArgs.Empty);
+                this.value = value; Display();
+                if (value >= Calendar.MinDate && value <= Calendar.MaxDate) Calendar.SetDate(value);
             }
         }
         public DateTime MinDate
@@ -105,7 +104,7 @@ namespace Telerik.WinControls.UI
         public string CustomFormat { get => custom; set { custom = value; Display(); } }
         string Pattern => format == DateTimePickerFormat.Custom ? custom ?? "G" : format == DateTimePickerFormat.Short ? "d" : format == DateTimePickerFormat.Time ? "T" : "D";
         void Display() => Box.Text = value.ToString(Pattern, CultureInfo.CurrentCulture);
-        protected override void OnDropDown() { if (value >= min && value <= max) Calendar.SetDate(value); }
+        protected override void OnDropDown() { }
         protected override void OnPopupClosed() { }
         protected override void Commit(string text)
         {
