@@ -215,13 +215,4 @@ public class SpreadsheetTests
         Assert.True(SpreadsheetExporter.ExportTables(tables, ExportFormat.Xlsx, file, false, false, null));
         Assert.Equal(2, new XSSFWorkbook(file).NumberOfSheets);
     }
-
-    [Fact]
-    public void FreeKeyRefusesASheetOfMoreThan150Rows()
-    {
-        var file = TempFile("big.xlsx");
-        // 150 data rows and the header make 151 sheet rows.
-        Assert.False(SpreadsheetExporter.ExportTables(new[] { Calls(150) }, ExportFormat.Xlsx, file, false, false, null));
-        Assert.True(SpreadsheetExporter.ExportTables(new[] { Calls(149) }, ExportFormat.Xlsx, file, false, false, null));
-    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -104,10 +105,19 @@ public class StandInJobsTests
     }
 
     [Fact]
-    public void HiddenRoutinesDoNotRunSoNoRulesApply()
+    public void RulesThatCannotBeReadApplyToNoTable()
     {
-        var error = Assert.ThrowsAny<Exception>(() => ConfigLoader.LoadConfiguration(Path.GetTempFileName()));
-        Assert.IsType<NotSupportedException>(error.InnerException ?? error);
-        Assert.Throws<NotSupportedException>(() => DynamicInvoker.TryResolve("1", out _));
+        File.WriteAllText(AppPaths.RulesFile, "[DataTable]\r\ncolumns = {A}\r\n");
+        try
+        {
+            var table = new DataTable();
+            table.Columns.Add("A");
+            Assert.False(TableRuleEngine.ApplyRules(table));
+            Assert.Equal("A", table.Columns[0].ColumnName);
+        }
+        finally
+        {
+            File.Delete(AppPaths.RulesFile);
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace GemBox.Spreadsheet
         /// <summary>Throws unless the free key is set, and when the file is past the free limits.</summary>
         internal static void Check(ExcelFile file)
         {
-            if (key != FreeKey) throw new InvalidOperationException("The licence key cannot be verified: only the free mode (FREE-LIMITED-KEY) is available.");
+            if (key != FreeKey) throw new InvalidOperationException("The licence key cannot be verified: only the free mode is available.");
             if (file != null && (file.Worksheets.Count > 5 || file.Worksheets.Any(sheet => sheet.RowCount > 150)))
                 throw new FreeLimitReachedException("Free mode is limited to 5 sheets and 150 rows a sheet.");
         }
