@@ -5,4 +5,4 @@ set -eu
 cd "$(dirname "$0")"
 dotnet build Tests.csproj -nologo -v q -clp:ErrorsOnly
 cd bin/Debug/net48
-MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Tests.dll -parallel none -noshadow -noappdomain -xml ../../../results.xml "$@"
+MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Tests.dll -parallel none -noshadow -noappdomain "$@"
