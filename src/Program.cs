@@ -1,5 +1,4 @@
 using System.Data;
-using System.Windows.Forms;
 
 /// <summary>
 /// The start: reports crashes, sets the culture, shows the version history once, then opens a file,
@@ -15,6 +14,6 @@ static class Program
         if (!PdfViewerForm.ShowIfNeeded(AppPaths.ConfigDirectory + "Settings.cfg")) return;
         if (!SpreadsheetImporter.ShowOpenDialogAndLoad(out string fileName, out DataTable table)) return;
         TableRuleEngine.ApplyRules(table);
-        Application.Run(new ExportOptionsForm(SpreadsheetImporter.StripKnownExtension(fileName), table));
+        using (var form = new ExportOptionsForm(SpreadsheetImporter.StripKnownExtension(fileName), table)) form.ShowDialog();
     }
 }

@@ -143,5 +143,26 @@ public class FormsTests
         });
     }
 
+    [Fact]
+    public void StartOpensAFileAndEndsWhenTheExportDialogIsCancelled()
+    {
+        GemBox.Spreadsheet.SpreadsheetInfo.SetLicense("FREE-LIMITED-KEY");
+        var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+        System.IO.File.WriteAllText(file, "Name,Number\r\n" + string.Concat(Enumerable.Range(0, 10).Select(i => "Person" + i + ",98765432" + i + "0\r\n")), new System.Text.UTF8Encoding(true));
+        ExportOptionsForm export = null;
+        RunSta(() => WhileModal(() => typeof(ExportOptionsForm).Assembly.EntryPoint.Invoke(null, null),
+            () => { foreach (var pdf in Application.OpenForms.OfType<PdfViewerForm>().ToList()) Field<RadButton>(pdf, "btnOkay").PerformClick(); },
+            () =>
+            {
+                // Mono's file dialog: a form whose owner holds the name box and the Open button.
+                var dialog = Application.OpenForms.Cast<Form>().Select(f => f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f)).OfType<OpenFileDialog>().Single();
+                Func<string, Control> part = name => (Control)typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                part("fileNameComboBox").Text = file;
+                ((Button)part("openSaveButton")).PerformClick();
+            },
+            () => { export = Application.OpenForms.OfType<ExportOptionsForm>().Single(); Field<RadButton>(export, "cancelButton").PerformClick(); }));
+        Assert.True(export.IsDisposed);
+    }
+
     static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
 }
