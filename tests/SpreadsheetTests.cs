@@ -155,7 +155,8 @@ public class SpreadsheetTests
         table.Columns.Add("PcsNbr", typeof(DateTime));
         table.Columns.Add("FinalConfirm", typeof(DateTime));
         table.Columns.Add("Count", typeof(int));
-        for (var i = 0; i < rows; i++) table.Rows.Add("N" + i, new DateTime(2024, 5, 28), new DateTime(2024, 5, 28, 13, 45, 0), i);
+        table.Columns.Add("Seen", typeof(DateTime));
+        for (var i = 0; i < rows; i++) table.Rows.Add("N" + i, new DateTime(2024, 5, 28), new DateTime(2024, 5, 28, 13, 45, 0), i, new DateTime(2024, 5, 28, 13, 45, 0));
         return table;
     }
 
@@ -167,6 +168,7 @@ public class SpreadsheetTests
         var dateTime = new DateTime(2024, 5, 28, 13, 45, 0).ToString("dd-MMM-yyyy HH:mm");
         var formats = new[] { ExportFormat.Xlsx, ExportFormat.Xls, ExportFormat.Csv, ExportFormat.Html, ExportFormat.Ods, ExportFormat.Pdf, ExportFormat.Xps };
         var types = new[] { ExportFormat2.XLSX, ExportFormat2.XLS, ExportFormat2.CSV, ExportFormat2.HTML };
+        string seen = null;
         for (var i = 0; i < formats.Length; i++)
         {
             // The exporter appends the format's extension.
@@ -175,16 +177,22 @@ public class SpreadsheetTests
             if (i < types.Length)
             {
                 var table = Import(file, types[i], out _);
-                Assert.Equal(new[] { "Name", "PcsNbr", "FinalConfirm", "Count" }, Header(table));
-                Assert.Equal(new[] { "N3", date, dateTime, "3" }, Row(table, 3));
+                Assert.Equal(new[] { "Name", "PcsNbr", "FinalConfirm", "Count", "Seen" }, Header(table));
+                Assert.Equal(new[] { "N3", date, dateTime, "3" }, Row(table, 3).Take(4));
+                // The unmarked date column reads back alike from every format (not as a serial number).
+                seen = seen ?? Row(table, 3)[4];
+                Assert.Equal(seen, Row(table, 3)[4]);
                 Assert.Equal(40, table.Rows.Count);
             }
         }
-        // The workbook keeps the header style, its height, the frozen header row and the widths.
-        var sheet = new XSSFWorkbook(Path.Combine(folder, "out0.xlsx")).GetSheetAt(0);
-        var header = sheet.GetRow(0).GetCell(0).CellStyle;
-        Assert.True(header.GetFont(sheet.Workbook).IsBold);
-        Assert.Equal(FillPattern.SolidForeground, header.FillPattern);
+        // Both workbooks keep the header style over every column; the XLSX its height, the frozen header row and the widths.
+        ISheet sheet = null;
+        foreach (var book in new IWorkbook[] { new HSSFWorkbook(File.OpenRead(Path.Combine(folder, "out1.xls"))), new XSSFWorkbook(Path.Combine(folder, "out0.xlsx")) })
+            foreach (var header in (sheet = book.GetSheetAt(0)).GetRow(0).Cells)
+            {
+                Assert.True(header.CellStyle.GetFont(book).IsBold, header.StringCellValue);
+                Assert.Equal(FillPattern.SolidForeground, header.CellStyle.FillPattern);
+            }
         Assert.Equal(NPOI.SS.UserModel.HorizontalAlignment.Center, sheet.GetRow(1).GetCell(1).CellStyle.Alignment);
         Assert.Equal(700, sheet.GetRow(0).Height);
         Assert.Equal(1, sheet.PaneInformation.HorizontalSplitPosition);

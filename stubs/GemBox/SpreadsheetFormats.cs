@@ -250,6 +250,13 @@ namespace GemBox.Spreadsheet
             {
                 var target = workbook.CreateSheet(sheet.Name);
                 IRow Row(int index) => target.GetRow(index) ?? target.CreateRow(index);
+                // Columns first: NPOI's XLSX default column style re-styles the cells already written.
+                foreach (var column in sheet.Columns.Items)
+                {
+                    if (column.Width > 0) target.SetColumnWidth(column.Index, column.Width);
+                    if (column.Hidden) target.SetColumnHidden(column.Index, true);
+                    if (column.OwnStyle != null) target.SetDefaultColumnStyle(column.Index, Style(column.OwnStyle, false));
+                }
                 foreach (var cell in sheet.CellMap.Values)
                 {
                     var targetCell = Row(cell.Row).CreateCell(cell.Column);
@@ -266,12 +273,6 @@ namespace GemBox.Spreadsheet
                     if (style != null || cell.Value is DateTime) targetCell.CellStyle = Style(style, cell.Value is DateTime);
                 }
                 foreach (var row in sheet.Rows.Items.Where(item => item.Height > 0)) Row(row.Index).Height = (short)row.Height;
-                foreach (var column in sheet.Columns.Items)
-                {
-                    if (column.Width > 0) target.SetColumnWidth(column.Index, column.Width);
-                    if (column.Hidden) target.SetColumnHidden(column.Index, true);
-                    if (column.OwnStyle != null) target.SetDefaultColumnStyle(column.Index, Style(column.OwnStyle, false));
-                }
                 foreach (var range in sheet.MergedRanges) target.AddMergedRegion(new CellRangeAddress(range.FirstRowIndex, range.LastRowIndex, range.FirstColumnIndex, range.LastColumnIndex));
                 if (sheet.Panes != null)
                 {
