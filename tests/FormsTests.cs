@@ -164,5 +164,24 @@ public class FormsTests
         Assert.True(export.IsDisposed);
     }
 
+    [Fact]
+    public void OpenFolderQuestionWrapsALongPathAndShowsAllOfIt()
+    {
+        RunSta(() =>
+        {
+            var folder = "/tmp/" + string.Join("/", Enumerable.Repeat("exports-of-the-call-records", 8));
+            WhileModal(() => { FolderDialogs.ConfirmOpenFolder("Export finished in {0}. Open the folder?", folder); return 0; }, () =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().Last();
+                Label label = Descendants(box).OfType<Label>().Single();
+                var buttons = Descendants(box).OfType<RadButton>().ToList();
+                Assert.EndsWith("Open the folder?", label.Text);
+                Assert.True(label.Height >= 3 * label.Font.Height, label.Size.ToString());
+                Assert.True(label.Right <= box.ClientSize.Width && label.Bottom < buttons.Min(b => b.Top));
+                buttons.Single(b => b.DialogResult == DialogResult.No).PerformClick();
+            });
+        });
+    }
+
     static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
 }

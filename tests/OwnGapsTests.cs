@@ -82,12 +82,15 @@ public class OwnGapsTests
     public void TryExportVisibleRowsCopiesVisibleColumnsAndProperties()
     {
         var table = new DataTable();
-        foreach (var name in new[] { "A", "B", "C" }) table.Columns.Add(name);
-        table.Rows.Add("a1", "b1", "c1");
-        table.Rows.Add("a2", "b2", "c2");
+        foreach (var name in new[] { "A", "B", "C", "D" }) table.Columns.Add(name);
+        table.Rows.Add("a1", "b1", "c1", "d1");
+        table.Rows.Add("a2", "b2", "c2", "d2");
         table.ExtendedProperties["name"] = "calls";
         table.Columns["C"].ExtendedProperties["unit"] = "s";
+        // A dropped column is not bound, as framework binding leaves it out.
+        table.Columns.DropColumns(new[] { 3 });
         var grid = Grid(table);
+        Assert.Equal(3, grid.Columns.Count);
         grid.Columns[1].IsVisible = false;
         Assert.True(grid.TryExportVisibleRows(out DataTable copy, false));
         Assert.Equal(new[] { "A", "C" }, copy.Columns.Cast<DataColumn>().Select(c => c.ColumnName));

@@ -111,7 +111,8 @@ namespace Telerik.WinControls.UI
                 template.DataSource = value;
                 view.DataSource = null; view.Columns.Clear(); Columns.Clear(); shown = null;
                 if (!(value is DataTable table)) return;
-                foreach (DataColumn c in table.Columns)
+                // Hidden-mapped columns are left out, as framework data binding leaves them out.
+                foreach (DataColumn c in table.Columns.Cast<DataColumn>().Where(c => c.ColumnMapping != MappingType.Hidden))
                 {
                     GridViewDataColumn column = new GridViewDataColumn(template, c);
                     column.Cell.SortMode = sorting ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable;

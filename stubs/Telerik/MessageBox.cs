@@ -62,7 +62,9 @@ namespace Telerik.WinControls
                 Icon ic = icon == RadMessageIcon.Info ? SystemIcons.Information : icon == RadMessageIcon.Question ? SystemIcons.Question : icon == RadMessageIcon.Exclamation ? SystemIcons.Warning : icon == RadMessageIcon.Error ? SystemIcons.Error : null;
                 int x = ic == null ? 12 : 56;
                 if (ic != null) form.Controls.Add(new PictureBox { Name = "icon", Image = ic.ToBitmap(), Bounds = new Rectangle(12, 12, 32, 32) });
-                var label = new Label { Name = "text", Text = text ?? string.Empty, AutoSize = true, MaximumSize = new Size(500, 0), Location = new Point(x, 20) };
+                // Sized from the text wrapped at 500 pixels: Mono does not wrap an auto-sized label.
+                var label = new Label { Name = "text", Text = text ?? string.Empty, Location = new Point(x, 20) };
+                label.Size = TextRenderer.MeasureText(label.Text, label.Font, new Size(500, 0), TextFormatFlags.WordBreak);
                 form.Controls.Add(label);
                 var results = Sets[(int)buttons];
                 var made = new RadButton[results.Length];
