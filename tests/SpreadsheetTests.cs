@@ -178,17 +178,18 @@ public class SpreadsheetTests
             {
                 var table = Import(file, types[i], out _);
                 Assert.Equal(new[] { "Name", "PcsNbr", "FinalConfirm", "Count", "Seen" }, Header(table));
-                Assert.Equal(new[] { "N3", date, dateTime, "3" }, Row(table, 3).Take(4));
+                var row = Row(table, 3);
+                Assert.Equal(new[] { "N3", date, dateTime, "3" }, row.Take(4));
                 // The unmarked date column reads back alike from every format (not as a serial number).
-                seen = seen ?? Row(table, 3)[4];
-                Assert.Equal(seen, Row(table, 3)[4]);
+                seen = seen ?? row[4];
+                Assert.Equal(seen, row[4]);
                 Assert.Equal(40, table.Rows.Count);
             }
         }
         // Both workbooks keep the header style over every column; the XLSX its height, the frozen header row and the widths.
-        ISheet sheet = null;
-        foreach (var book in new IWorkbook[] { new HSSFWorkbook(File.OpenRead(Path.Combine(folder, "out1.xls"))), new XSSFWorkbook(Path.Combine(folder, "out0.xlsx")) })
-            foreach (var header in (sheet = book.GetSheetAt(0)).GetRow(0).Cells)
+        var sheet = new XSSFWorkbook(Path.Combine(folder, "out0.xlsx")).GetSheetAt(0);
+        foreach (var book in new[] { sheet.Workbook, new HSSFWorkbook(File.OpenRead(Path.Combine(folder, "out1.xls"))) })
+            foreach (var header in book.GetSheetAt(0).GetRow(0).Cells)
             {
                 Assert.True(header.CellStyle.GetFont(book).IsBold, header.StringCellValue);
                 Assert.Equal(FillPattern.SolidForeground, header.CellStyle.FillPattern);
