@@ -82,7 +82,10 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
                 config[rule.Prefix][rule.Suffix].StringValue = pathTextBox.Text;
                 config.SaveToFile(rule.Placeholder);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                AppUi.ShowError(ex.Message);
+            }
         }
         // Updated even when the file write failed, so the running session uses the new folder
         // regardless.

@@ -92,12 +92,10 @@ internal static class DateFormatParser
                         DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault,
                         out dates[v]))
                     {
-                        // A miss on the first value only rules out this pattern, so the next one
-                        // is tried. A miss later means the first value matched but this one did
-                        // not, and the whole call fails with failedIndex set.
-                        if (v == 0) break;
-                        failedIndex = v;
-                        return false;
+                        // A miss only rules out this pattern, so the next one is tried. A miss
+                        // after the first value sets failedIndex, kept if no pattern parses all.
+                        if (v != 0) failedIndex = v;
+                        break;
                     }
                 }
                 // All values parsed with the same pattern.

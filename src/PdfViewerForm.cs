@@ -63,11 +63,13 @@ internal sealed class PdfViewerForm : RadForm
     }
 
     /// <summary>
-    /// Returns true when the stored value already matches this machine code or the user pressed
-    /// Okay. Returns false on cancel, and nothing is saved, so the dialog shows again next time.
+    /// Returns true when the stored value already matches this machine code and program version or
+    /// the user pressed Okay. Returns false on cancel, and nothing is saved, so the dialog shows
+    /// again next time.
     /// </summary>
     public static bool ShowIfNeeded(string configPath)
     {
+        string shownTo = SystemInfo.GetMachineCode() + " " + Application.ProductVersion;
         Configuration config = null;
         if (File.Exists(configPath))
         {
@@ -77,7 +79,7 @@ internal sealed class PdfViewerForm : RadForm
                 if (config.Contains(Globals.APP_NAME, Globals.APP_SETTING_VERSION_HIST_SHOWN_TO_VERSION))
                 {
                     var lastShownVersion = config[Globals.APP_NAME][Globals.APP_SETTING_VERSION_HIST_SHOWN_TO_VERSION].StringValue;
-                    if (lastShownVersion == SystemInfo.GetMachineCode()) return true;
+                    if (lastShownVersion == shownTo) return true;
                 }
             }
             catch
@@ -89,7 +91,7 @@ internal sealed class PdfViewerForm : RadForm
             if (form.ShowDialog() != DialogResult.OK) return false;
         }
         if (config == null) config = new Configuration();
-        config[Globals.APP_NAME][Globals.APP_SETTING_VERSION_HIST_SHOWN_TO_VERSION].StringValue = SystemInfo.GetMachineCode();
+        config[Globals.APP_NAME][Globals.APP_SETTING_VERSION_HIST_SHOWN_TO_VERSION].StringValue = shownTo;
         config[Globals.APP_NAME][Globals.APP_SETTING_VERSION_HIST_SHOWN_ON].StringValue = DateTimeExtensions.FormatWith(DateTime.Now, Globals.Instance.DISPLAY_DATE_FORMAT);
         config.SaveToFile(configPath);
         return true;

@@ -10,7 +10,7 @@ internal static class ConfigurationExtensions
 		try
 		{
 			configuration.SaveToStream(stream);
-			return Encoding.ASCII.GetString(stream.ToArray());
+			return Encoding.UTF8.GetString(stream.ToArray());
 		}
 		finally
 		{

@@ -20,10 +20,10 @@ internal sealed class SimpleFilter : FilterSource
         switch (kind)
         {
             case FilterKind.From:
-                filter = new FilterDescriptor(columnName, FilterOperator.IsGreaterThanOrEqualTo, fromValue);
+                filter = new FilterDescriptor(columnName, negate ? FilterOperator.IsLessThan : FilterOperator.IsGreaterThanOrEqualTo, fromValue);
                 break;
             case FilterKind.To:
-                filter = new FilterDescriptor(columnName, FilterOperator.IsLessThanOrEqualTo, toValue);
+                filter = new FilterDescriptor(columnName, negate ? FilterOperator.IsGreaterThan : FilterOperator.IsLessThanOrEqualTo, toValue);
                 break;
             case FilterKind.From | FilterKind.To:
                 var compositeFilterDescriptor = new CompositeFilterDescriptor

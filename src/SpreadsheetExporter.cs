@@ -218,6 +218,12 @@ static class SpreadsheetExporter
                     sheetName = (string)properties[descriptionKey];
                 }
             }
+            // Excel refuses sheet names longer than 31 characters, so the name is cut before the
+            // duplicate check.
+            if (sheetName != null && sheetName.Length > 31)
+            {
+                sheetName = sheetName.Substring(0, 31);
+            }
             // A blank or duplicate name falls back to "Worksheet" plus the next sheet number, for
             // example "Worksheet3" when two sheets already exist.
             if (System.String.IsNullOrWhiteSpace(sheetName) == true || workbook.Worksheets.Contains(sheetName) == true)
@@ -227,14 +233,6 @@ static class SpreadsheetExporter
                 int sheetNumber = sheetCount + 1;
                 string sheetSuffix = sheetNumber.ToString();
                 sheetName = sheetPrefix + sheetSuffix;
-            }
-            else
-            {
-                // Excel refuses sheet names longer than 31 characters.
-                if (sheetName.Length > 31)
-                {
-                    sheetName = sheetName.Substring(0, 31);
-                }
             }
             // Add a new worksheet.
             sheet = workbook.Worksheets.Add(sheetName);

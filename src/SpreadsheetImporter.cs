@@ -117,7 +117,7 @@ static class SpreadsheetImporter
 
     /// <summary>
     /// Reads length bytes, picks an encoding from a byte-order mark, then checks that the text
-    /// decoded by a default StreamReader re-encodes to the same bytes.
+    /// decoded in that encoding re-encodes to the same bytes.
     /// </summary>
     private static bool TryDetectEncoding(FileStream stream, int length, out Encoding encoding)
     {
@@ -138,9 +138,7 @@ static class SpreadsheetImporter
         }
         else if (bytes[0] == 0 && bytes[1] == 0 && bytes[2] == 0xFE && bytes[3] == 0xFF) // UTF-32 BigEndian
         {
-            // Encoding.UTF32 in .NET is little-endian, so this branch does not produce a
-            // big-endian encoder despite matching the big-endian mark.
-            encoding = Encoding.UTF32;
+            encoding = Encoding.GetEncoding(12001);
         }
         else if (bytes[0] == 0x2B && bytes[1] == 0x2F && bytes[2] == 0x76) //UTF7
         {
@@ -155,7 +153,7 @@ static class SpreadsheetImporter
         var chars = new char[length];
         // The reader is left undisposed on purpose: disposing it would close the caller's stream,
         // which is read again afterwards.
-        var reader = new StreamReader(stream);
+        var reader = new StreamReader(stream, encoding);
         reader.Read(chars, 0, length);
         var matches = true;
         using (var buffer = new MemoryStream())
@@ -498,9 +496,8 @@ static class SpreadsheetImporter
             for (var index = 0; index < columnArray.Length; index++)
             {
                 var column = columnArray[index];
-                // The cast assumes string columns, which AutoPreferStringCurrentCulture and the
-                // text formats' ParseNumbers=false are relied on to give.
-                if (DataTableHelpers.AsRowEnumerable(table).All(row => row.IsNull(column) || string.IsNullOrWhiteSpace((string)row[column])))
+                // A typed column, such as numbers or dates, is read through its text.
+                if (DataTableHelpers.AsRowEnumerable(table).All(row => row.IsNull(column) || string.IsNullOrWhiteSpace(row[column].ToString())))
                 {
                     columns.Remove(column);
                 }
@@ -509,20 +506,25 @@ static class SpreadsheetImporter
         for (var index = 0; index < columns.Count; index++)
         {
             // Removes every "1" from column names, not just a trailing suffix, e.g. "Cell1D"
-            // becomes "CellD".
-            columns[index].ColumnName = columns[index].ColumnName.Replace("1", null);
+            // becomes "CellD"; a name that would then repeat another is kept as it is.
+            var name = columns[index].ColumnName.Replace("1", null);
+            if (!columns.Contains(name))
+            {
+                columns[index].ColumnName = name;
+            }
         }
         var totalRows = table.Rows.Count;
         var totalColumns = columns.Count;
         var rows = table.Rows;
-        // DBNull becomes an empty string so later code can read every cell as a non-null string.
+        // DBNull becomes an empty string in text columns so later code can read every such cell as a
+        // non-null string; a typed column, such as numbers or dates, keeps its empty cells.
         for (var rowIndex = 0; rowIndex < totalRows; rowIndex++)
         {
             var changed = false;
             var items = rows[rowIndex].ItemArray;
             for (var columnIndex = 0; columnIndex < totalColumns; columnIndex++)
             {
-                if (items[columnIndex] == DBNull.Value)
+                if (items[columnIndex] == DBNull.Value && columns[columnIndex].DataType == typeof(string))
                 {
                     items[columnIndex] = string.Empty;
                     changed = true;
@@ -543,10 +545,11 @@ static class SpreadsheetImporter
     private static bool TryConvertHtmlToXlsx(string sourceFile, out string targetFile)
     {
         var tempPath = Path.GetTempPath();
-        var scriptFile = tempPath + "Browser.html";
-        // The output goes to a fixed temp name, so an existing file there would also make the
-        // conversion look successful.
+        var scriptFile = tempPath + "Browser.js";
+        // The output goes to a fixed temp name, so an older file there is removed first and cannot
+        // make the conversion look successful.
         targetFile = tempPath + Path.GetFileNameWithoutExtension(sourceFile) + ".XLSX";
+        File.Delete(targetFile);
         var script = string.Format("function ConvertHTMLToXLSX(sh, sp, sd) {{ wb=sh.BrowserDocument; wb.Saveas(sp+sd, 39); }}\r\nwsh = new ActiveXObject('WScript.Shell'); app = wsh.CreateObject('InternetExplorer.Application');app.visible=false;url='{0}';app.Navigate(url);while(app.busy || app.Document==null || app.Document.readyState!='complete') WScript.Sleep(100);ConvertHTMLToXLSX(app,'', '{1}');app.Quit(0);", EscapeScriptString(sourceFile), EscapeScriptString(targetFile));
         System.IO.File.WriteAllText(scriptFile, script);
         var scriptHost = "cscript.exe";

@@ -7,7 +7,6 @@ static class StringExtensions
 {
     private static readonly char[] TrimCharacters = { '\'', '\"', ' ', '\xA0', '\n', '\r', '\t' };
     private static readonly Regex WhitespacePattern = new Regex("\\s+", RegexOptions.Compiled);
-    private static readonly Regex RepeatedQuotesPattern = new Regex("\"\"+", RegexOptions.Compiled);
 
     /// <summary>
     /// Null gives an empty string. Quotes, spaces, non-breaking spaces and line breaks are trimmed
@@ -30,11 +29,9 @@ static class StringExtensions
             {
                 text = new string(text.Where(character => !char.IsControl(character)).ToArray());
             }
-            // Collapsing whitespace into a fraction slash is skipped when ReplaceFractionDash is
-            // set, so that flag's removal is not undone.
-            if ((flags & ParseFlags.RemoveWhiteSpaceCharacters) != 0 && (flags & ParseFlags.ReplaceFractionDash) == 0)
+            if ((flags & ParseFlags.RemoveWhiteSpaceCharacters) != 0)
             {
-                text = WhitespacePattern.Replace(text, "⁄");
+                text = WhitespacePattern.Replace(text, string.Empty);
             }
         }
         return text;
@@ -65,21 +62,23 @@ static class StringExtensions
         fields = null;
         int index;
         var parts = new List<string>(64);
-        // Runs of doubled quotes are collapsed to one first, so an escaped quote inside a field
-        // ends the quoted part.
-        line = RepeatedQuotesPattern.Replace(line, "\"");
         var lastIndex = line.Length - 1;
         for (index = 0; index < line.Length; index++)
         {
             if (line[index] == '\"')
             {
                 int start = index + 1, end = line.IndexOf('\"', start);
+                // A doubled quote inside the field is an escaped quote, not its end.
+                while (end != -1 && end + 1 < line.Length && line[end + 1] == '\"')
+                {
+                    end = line.IndexOf('\"', end + 2);
+                }
                 if (end == -1) // invalid data format, ignore double quotes
                 {
                     // An unmatched opening quote fails the whole line and leaves fields null.
                     return false;
                 }
-                parts.Add(line.Substring(start, end - start));
+                parts.Add(line.Substring(start, end - start).Replace("\"\"", "\""));
                 // This jumps past the separator that should follow the closing quote; at the
                 // next-to-last character it steps back one so the final character is still read.
                 index = end + 1;

@@ -42,6 +42,7 @@ static class TableRuleEngine
 			}
 			catch
 			{
+				ruleTables = null;
 			}
 		}
 		return false;
@@ -188,8 +189,8 @@ static class TableRuleEngine
 		{
 			values[ignoredOrdinals[k]] = string.Empty;
 		}
-		// Values are joined with no separator, so "ab"+"c" and "a"+"bc" give the same key.
-		return string.Join(string.Empty, values);
+		// Each value is led by its length, so "ab"+"c" and "a"+"bc" give different keys.
+		return string.Concat(values.Select(value => value.ToString().Length + ":" + value));
 	}
 
 	static void CleanWhitespace(DataTable dt, string col)

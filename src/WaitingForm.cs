@@ -38,8 +38,9 @@ internal sealed class WaitingForm : RadForm
 
    private void on_WorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
    {
-      // Runs when the worker finishes, whether the action succeeded or threw; errors in e.Error
-      // are not checked.
+      // Runs when the worker finishes, whether the action succeeded or threw; the result tells the
+      // caller which.
+      this.DialogResult = e.Error == null ? DialogResult.OK : DialogResult.Abort;
       this.Close();
    }
 

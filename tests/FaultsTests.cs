@@ -18,6 +18,9 @@ public class FaultsTests
         Assert.Equal(28, dates[0].Day);
         Assert.False(DateFormatParser.SelectDateFormat(new[] { "not a date" }, 0, DateTime.MaxValue, DateTime.MaxValue, out dates, out format, out _));
         Assert.Equal(-1, format);
+        // A one-digit month after a two-digit one falls to a later pattern of the group.
+        Assert.True(DateFormatParser.SelectDateFormat(new[] { "10/15/2024", "5/15/2024" }, 0, DateTime.MaxValue, DateTime.MaxValue, out dates, out format, out _));
+        Assert.Equal(new DateTime(2024, 5, 15), dates[1]);
     }
 
     [Fact]
@@ -27,6 +30,14 @@ public class FaultsTests
         Assert.False(DateFormatParser.TryParseDates(true, false, 3, values, out _, out int failedIndex, true));
         Assert.Equal(2, failedIndex);
         Assert.Equal("2024/05/28", values[0]);
+    }
+
+    [Fact]
+    public void CleanTextRemovesWhiteSpaceAndSplitCsvLineKeepsQuotedFields()
+    {
+        Assert.Equal("JohnSmithJr", "  John  Smith\tJr ".CleanText(ParseFlags.RemoveWhiteSpaceCharacters));
+        Assert.True("a,\"\",\"say \"\"hi\"\"\",b".SplitCsvLine(',', out string[] fields));
+        Assert.Equal(new[] { "a", "", "say \"hi\"", "b" }, fields);
     }
 
     [Fact]

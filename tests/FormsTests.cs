@@ -116,7 +116,8 @@ public class FormsTests
             foreach (Action action in new Action[] { () => { Thread.Sleep(600); runs++; }, () => { runs++; throw new InvalidOperationException(); } })
             {
                 var form = new WaitingForm("Wait", action);
-                WhileModal(form.ShowDialog);
+                // The caller learns from the result whether the action failed.
+                Assert.Equal(runs == 0 ? DialogResult.OK : DialogResult.Abort, WhileModal(form.ShowDialog));
                 Assert.False(form.Visible);
                 if (runs == 1) Assert.True(Field<RadWaitingBar>(form, "radWaitingBar").IndicatorOffset > 0);
             }

@@ -52,6 +52,8 @@ public class OwnGapsTests
         Assert.Equal("a b", Keep(table.DefaultView, new SimpleFilter("Code", "", "b")));
         Assert.Equal("b c", Keep(table.DefaultView, new SimpleFilter("Code", "b", "c")));
         Assert.Equal("a d", Keep(table.DefaultView, new SimpleFilter("Code", "b", "c", true)));
+        Assert.Equal("a", Keep(table.DefaultView, new SimpleFilter("Code", "b", "", true)));
+        Assert.Equal("c d", Keep(table.DefaultView, new SimpleFilter("Code", "", "b", true)));
         var filter = (CompositeFilterDescriptor)new MultiValueFilter("x", " ", "x", "", "y").GetFilter();
         Assert.Equal(new[] { "x", "y" }, filter.FilterDescriptors.Select(d => ((CompositeFilterDescriptor)d).FilterDescriptors[0].Value));
         Assert.Null(new MultiValueFilter(" ", "").GetFilter());

@@ -59,6 +59,9 @@ public class SpreadsheetTests
         Assert.Equal("1.50", Row(table, 2)[2]);
         // Loading stops at the first empty row.
         Assert.Equal(3, table.Rows.Count);
+        // Every "1" leaves a column name unless the name left would repeat another.
+        File.WriteAllText(file, "Id;Id;Cell1D\r\n" + string.Concat(Enumerable.Repeat("7;8;" + new string('x', 40) + "\r\n", 3)), new UTF8Encoding(true));
+        Assert.Equal(new[] { "Id", "Id1", "CellD" }, Header(Import(file, ExportFormat2.CSV, out _)));
     }
 
     [Fact]
@@ -221,7 +224,11 @@ public class SpreadsheetTests
         Assert.False(SpreadsheetExporter.ExportTables(tables, ExportFormat.Csv, file, false, false, null));
         Assert.False(File.Exists(file));
         file = Path.ChangeExtension(file, ".xlsx");
+        // Names alike in their first 31 characters, the most a sheet name holds.
+        tables[0].TableName = new string('T', 31) + "A";
+        tables[1].TableName = new string('T', 31) + "B";
         Assert.True(SpreadsheetExporter.ExportTables(tables, ExportFormat.Xlsx, file, false, false, null));
-        Assert.Equal(2, new XSSFWorkbook(file).NumberOfSheets);
+        var book = new XSSFWorkbook(file);
+        Assert.Equal(new[] { new string('T', 31), "Worksheet2" }, new[] { book.GetSheetName(0), book.GetSheetName(1) });
     }
 }

@@ -60,10 +60,14 @@ public class StandInJobsTests
         Assert.True(WithForm<PdfViewerForm, bool>(() => PdfViewerForm.ShowIfNeeded(config), form => ((Telerik.WinControls.UI.RadButton)Field(form, "btnOkay")).PerformClick()));
         var code = SystemInfo.GetMachineCode();
         Assert.NotEqual("0", code);
-        Assert.Contains(" = " + code + "\r\n", File.ReadAllText(config));
+        Assert.Contains(" = " + code + " " + Application.ProductVersion + "\r\n", File.ReadAllText(config));
         var shown = false;
         Assert.True(WithForm<PdfViewerForm, bool>(() => PdfViewerForm.ShowIfNeeded(config), form => { shown = true; form.Close(); }));
         Assert.False(shown);
+        // A value stored by another version of the program shows the history again.
+        File.WriteAllText(config, File.ReadAllText(config).Replace(Application.ProductVersion, "0.9"));
+        Assert.False(WithForm<PdfViewerForm, bool>(() => PdfViewerForm.ShowIfNeeded(config), form => { shown = true; form.Close(); }));
+        Assert.True(shown);
     }
 
     [Fact]
@@ -73,7 +77,8 @@ public class StandInJobsTests
         File.WriteAllText(file, "<table>\r\n<tr><th>Number</th><th>City</th></tr>\r\n<tr><td>9822123456</td><td>Pune</td></tr>\r\n<tr><td>9811765432</td><td>Delhi</td></tr>\r\n</table>\r\n", new System.Text.UTF8Encoding(true));
         Assert.True(SpreadsheetImporter.TryDetectFileType(file, out ExportFormat2 format));
         Assert.Equal(ExportFormat2.HTMLX, format);
-        Assert.True(SpreadsheetImporter.LoadSheet(file, format, false, true, false, out var table, out _, 0, true));
+        DataTable table = null;
+        Assert.True(WithForm<Form, bool>(() => SpreadsheetImporter.LoadSheet(file, format, false, true, false, out table, out _, 0, true), form => form.Close()));
         Assert.Equal(new[] { "Number", "City" }, table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
         Assert.Equal(new object[] { "9811765432", "Delhi" }, table.Rows[1].ItemArray);
     }

@@ -10,7 +10,7 @@ namespace Telerik.WinControls.Data
 {
     public delegate TResult Function<T, TResult>(T arg);
 
-    public enum FilterOperator { IsEqualTo, IsLessThanOrEqualTo, IsGreaterThanOrEqualTo, Contains }
+    public enum FilterOperator { IsEqualTo, IsLessThan, IsLessThanOrEqualTo, IsGreaterThan, IsGreaterThanOrEqualTo, Contains }
 
     public enum FilterLogicalOperator { And, Or }
 
@@ -38,7 +38,9 @@ namespace Telerik.WinControls.Data
                 case FilterOperator.Contains:
                     string text = Regex.Replace(Convert.ToString(value, CultureInfo.InvariantCulture), @"[\[\]*%]", "[$0]");
                     return field + " LIKE '%" + text.Replace("'", "''") + "%'";
+                case FilterOperator.IsLessThan: return field + " < " + Literal(value);
                 case FilterOperator.IsLessThanOrEqualTo: return field + " <= " + Literal(value);
+                case FilterOperator.IsGreaterThan: return field + " > " + Literal(value);
                 case FilterOperator.IsGreaterThanOrEqualTo: return field + " >= " + Literal(value);
                 default: return value == null || value is DBNull ? field + " IS NULL" : field + " = " + Literal(value);
             }

@@ -9,6 +9,12 @@ internal static class ScriptHost
 {
     private static int Main(string[] args)
     {
+        // Like the real host, the engine comes from the script's extension: only JScript is understood here.
+        if (!string.Equals(Path.GetExtension(args[0]), ".js", StringComparison.OrdinalIgnoreCase))
+        {
+            Console.Error.WriteLine("There is no script engine for file extension \"" + Path.GetExtension(args[0]) + "\".");
+            return 1;
+        }
         try
         {
             var script = File.ReadAllText(args[0]);
