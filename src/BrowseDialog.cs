@@ -27,7 +27,7 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
 
     private void BrowseDialog_Load(object sender, EventArgs e)
     {
-        nameLabel.Text = rule.Name + czy(-1747120008);
+        nameLabel.Text = rule.Name + Decode(-1747120008);
         pathTextBox.Text = rule.DefaultValue;
     }
 
@@ -63,7 +63,7 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
             okButton.Enabled = true;
             return;
         }
-        AppUi.ShowError(czy(-1747120018) + rule.Name + czy(-1747119737));
+        AppUi.ShowError(Decode(-1747120018) + rule.Name + Decode(-1747119737));
         okButton.Enabled = false;
     }
 
@@ -124,15 +124,15 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
         // nameLabel
         // 
         this.nameLabel.Location = new System.Drawing.Point(12, 12);
-        this.nameLabel.Name = czy(-1747119689);
+        this.nameLabel.Name = Decode(-1747119689);
         this.nameLabel.Size = new System.Drawing.Size(17, 18);
         this.nameLabel.TabIndex = 3;
-        this.nameLabel.Text = czy(-1747120085);
+        this.nameLabel.Text = Decode(-1747120085);
         // 
         // pathTextBox
         // 
         this.pathTextBox.Location = new System.Drawing.Point(12, 34);
-        this.pathTextBox.Name = czy(-1747119707);
+        this.pathTextBox.Name = Decode(-1747119707);
         this.pathTextBox.ReadOnly = true;
         this.pathTextBox.Size = new System.Drawing.Size(509, 20);
         this.pathTextBox.TabIndex = 4;
@@ -141,29 +141,29 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
         // 
         this.okButton.Enabled = false;
         this.okButton.Location = new System.Drawing.Point(242, 68);
-        this.okButton.Name = czy(-1747119653);
+        this.okButton.Name = Decode(-1747119653);
         this.okButton.Size = new System.Drawing.Size(50, 24);
         this.okButton.TabIndex = 1;
-        this.okButton.Text = czy(-1747119671);
+        this.okButton.Text = Decode(-1747119671);
         this.okButton.Click += new System.EventHandler(this.OkButton_Click);
         // 
         // cancelButton
         // 
         this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         this.cancelButton.Location = new System.Drawing.Point(300, 68);
-        this.cancelButton.Name = czy(-1747119224);
+        this.cancelButton.Name = Decode(-1747119224);
         this.cancelButton.Size = new System.Drawing.Size(50, 24);
         this.cancelButton.TabIndex = 2;
-        this.cancelButton.Text = czy(-1747119175);
+        this.cancelButton.Text = Decode(-1747119175);
         this.cancelButton.Click += new System.EventHandler(this.CancelButton_Click);
         // 
         // browseButton
         // 
         this.browseButton.Location = new System.Drawing.Point(527, 32);
-        this.browseButton.Name = czy(-1747119619);
+        this.browseButton.Name = Decode(-1747119619);
         this.browseButton.Size = new System.Drawing.Size(54, 24);
         this.browseButton.TabIndex = 0;
-        this.browseButton.Text = czy(-1747119635);
+        this.browseButton.Text = Decode(-1747119635);
         this.browseButton.Click += (object sender, EventArgs e) =>
         {
             string selectedPath;
@@ -191,7 +191,7 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
                 okButton.Enabled = true;
                 return;
             }
-            AppUi.ShowError(czy(-1747120018) + rule.Name + czy(-1747119737));
+            AppUi.ShowError(Decode(-1747120018) + rule.Name + Decode(-1747119737));
             okButton.Enabled = false;
         };
         // 
@@ -208,12 +208,12 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
         this.Controls.Add(this.nameLabel);
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
         this.MaximizeBox = false;
-        this.Name = czy(-1747119645);
+        this.Name = Decode(-1747119645);
         this.RootElement.ApplyShapeToControl = true;
         this.ShowIcon = false;
         this.ShowInTaskbar = false;
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-        this.Text = czy(-1747119868);
+        this.Text = Decode(-1747119868);
         this.Load += new System.EventHandler(this.BrowseDialog_Load);
         ((System.ComponentModel.ISupportInitialize)(this.nameLabel)).EndInit();
         ((System.ComponentModel.ISupportInitialize)(this.pathTextBox)).EndInit();

@@ -137,7 +137,7 @@ internal sealed class CarrierEntry : CodedText
 		{
 			return false;
 		}
-		string description = pair.Primary + " " + pair.Secondary + StringDecoder.czy(-1747118187);
+		string description = pair.Primary + " " + pair.Secondary + StringDecoder.Decode(-1747118187);
 		entry = new CarrierEntry
 		{
 			cql = num2,

@@ -27,11 +27,11 @@ internal static class DocumentMetadata
     {
         var documentProps = workbook.DocumentProperties.BuiltIn;
         documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Application] = GetDocumentTitle();
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Author] = StringDecoder.czy(-1747114734);
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.LastModifiedBy] = StringDecoder.czy(-1747114734);
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Comments] = StringDecoder.czy(-1747114696) + GetDocumentAuthor();
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Author] = StringDecoder.Decode(-1747114734);
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.LastModifiedBy] = StringDecoder.Decode(-1747114734);
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Comments] = StringDecoder.Decode(-1747114696) + GetDocumentAuthor();
         documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Revision] = GetDocumentAuthor();
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Keywords] = StringDecoder.czy(-1747112703);
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Category] = StringDecoder.czy(-1747114681);
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Keywords] = StringDecoder.Decode(-1747112703);
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Category] = StringDecoder.Decode(-1747114681);
     }
 }

@@ -55,7 +55,7 @@ internal sealed class ExportOptionsForm : Telerik.WinControls.UI.RadForm
         }
         else
         {
-            AppUi.ShowError(StringDecoder.czy(-1747118842));
+            AppUi.ShowError(StringDecoder.Decode(-1747118842));
             return;
         }
 
@@ -119,86 +119,86 @@ internal sealed class ExportOptionsForm : Telerik.WinControls.UI.RadForm
         formatGroupBox.Controls.Add(odsRadioButton);
         formatGroupBox.Controls.Add(xlsRadioButton);
         formatGroupBox.Controls.Add(csvRadioButton);
-        formatGroupBox.HeaderText = StringDecoder.czy(-1747118805);
+        formatGroupBox.HeaderText = StringDecoder.Decode(-1747118805);
         formatGroupBox.Location = new System.Drawing.Point(12, 6);
-        formatGroupBox.Name = StringDecoder.czy(-1747118766);
+        formatGroupBox.Name = StringDecoder.Decode(-1747118766);
         formatGroupBox.Size = new System.Drawing.Size(202, 228);
         formatGroupBox.TabIndex = 2;
-        formatGroupBox.Text = StringDecoder.czy(-1747118805);
+        formatGroupBox.Text = StringDecoder.Decode(-1747118805);
         // 
         // xpsRadioButton
         // 
         xpsRadioButton.Location = new System.Drawing.Point(16, 194);
-        xpsRadioButton.Name = StringDecoder.czy(-1747118726);
+        xpsRadioButton.Name = StringDecoder.Decode(-1747118726);
         xpsRadioButton.Size = new System.Drawing.Size(174, 18);
         xpsRadioButton.TabIndex = 6;
-        xpsRadioButton.Text = StringDecoder.czy(-1747118738);
+        xpsRadioButton.Text = StringDecoder.Decode(-1747118738);
         // 
         // xlsxRadioButton
         // 
         xlsxRadioButton.Location = new System.Drawing.Point(16, 138);
-        xlsxRadioButton.Name = StringDecoder.czy(-1747119477);
+        xlsxRadioButton.Name = StringDecoder.Decode(-1747119477);
         xlsxRadioButton.Size = new System.Drawing.Size(136, 18);
         xlsxRadioButton.TabIndex = 4;
-        xlsxRadioButton.Text = StringDecoder.czy(-1747119426);
+        xlsxRadioButton.Text = StringDecoder.Decode(-1747119426);
         // 
         // htmlRadioButton
         // 
         htmlRadioButton.Location = new System.Drawing.Point(16, 110);
-        htmlRadioButton.Name = StringDecoder.czy(-1747119395);
+        htmlRadioButton.Name = StringDecoder.Decode(-1747119395);
         htmlRadioButton.Size = new System.Drawing.Size(117, 18);
         htmlRadioButton.TabIndex = 3;
-        htmlRadioButton.Text = StringDecoder.czy(-1747119407);
+        htmlRadioButton.Text = StringDecoder.Decode(-1747119407);
         // 
         // pdfRadioButton
         // 
         pdfRadioButton.Location = new System.Drawing.Point(16, 166);
-        pdfRadioButton.Name = StringDecoder.czy(-1747119365);
+        pdfRadioButton.Name = StringDecoder.Decode(-1747119365);
         pdfRadioButton.Size = new System.Drawing.Size(164, 18);
         pdfRadioButton.TabIndex = 5;
-        pdfRadioButton.Text = StringDecoder.czy(-1747119377);
+        pdfRadioButton.Text = StringDecoder.Decode(-1747119377);
         // 
         // odsRadioButton
         // 
         odsRadioButton.Location = new System.Drawing.Point(16, 82);
-        odsRadioButton.Name = StringDecoder.czy(-1747119602);
+        odsRadioButton.Name = StringDecoder.Decode(-1747119602);
         odsRadioButton.Size = new System.Drawing.Size(113, 18);
         odsRadioButton.TabIndex = 2;
-        odsRadioButton.Text = StringDecoder.czy(-1747119614);
+        odsRadioButton.Text = StringDecoder.Decode(-1747119614);
         // 
         // xlsRadioButton
         // 
         xlsRadioButton.Location = new System.Drawing.Point(16, 54);
-        xlsRadioButton.Name = StringDecoder.czy(-1747119574);
+        xlsRadioButton.Name = StringDecoder.Decode(-1747119574);
         xlsRadioButton.Size = new System.Drawing.Size(111, 18);
         xlsRadioButton.TabIndex = 1;
-        xlsRadioButton.Text = StringDecoder.czy(-1747119527);
+        xlsRadioButton.Text = StringDecoder.Decode(-1747119527);
         // 
         // csvRadioButton
         // 
         csvRadioButton.Location = new System.Drawing.Point(16, 26);
-        csvRadioButton.Name = StringDecoder.czy(-1747119545);
+        csvRadioButton.Name = StringDecoder.Decode(-1747119545);
         csvRadioButton.Size = new System.Drawing.Size(71, 18);
         csvRadioButton.TabIndex = 0;
-        csvRadioButton.Text = StringDecoder.czy(-1747119493);
+        csvRadioButton.Text = StringDecoder.Decode(-1747119493);
         // 
         // okButton
         // 
         okButton.Location = new System.Drawing.Point(49, 248);
-        okButton.Name = StringDecoder.czy(-1747119510);
+        okButton.Name = StringDecoder.Decode(-1747119510);
         okButton.Size = new System.Drawing.Size(60, 24);
         okButton.TabIndex = 0;
-        okButton.Text = StringDecoder.czy(-1747119206);
+        okButton.Text = StringDecoder.Decode(-1747119206);
         okButton.Click += OkButton_Click;
         // 
         // cancelButton
         // 
         cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
         cancelButton.Location = new System.Drawing.Point(117, 248);
-        cancelButton.Name = StringDecoder.czy(-1747119224);
+        cancelButton.Name = StringDecoder.Decode(-1747119224);
         cancelButton.Size = new System.Drawing.Size(60, 24);
         cancelButton.TabIndex = 1;
-        cancelButton.Text = StringDecoder.czy(-1747119175);
+        cancelButton.Text = StringDecoder.Decode(-1747119175);
         cancelButton.Click += CancelButton_Click;
         // 
         // ExportOptionsForm
@@ -213,13 +213,13 @@ internal sealed class ExportOptionsForm : Telerik.WinControls.UI.RadForm
         this.Controls.Add(formatGroupBox);
         this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
         this.MaximizeBox = false;
-        this.Name = StringDecoder.czy(-1747119188);
+        this.Name = StringDecoder.Decode(-1747119188);
         this.RootElement.ApplyShapeToControl = true;
         this.ShowIcon = false;
         this.ShowInTaskbar = false;
         this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-        this.Text = StringDecoder.czy(-1747119144);
-        this.ThemeName = StringDecoder.czy(-1747119161);
+        this.Text = StringDecoder.Decode(-1747119144);
+        this.ThemeName = StringDecoder.Decode(-1747119161);
         this.Load += ExportOptionsForm_Load;
         ((System.ComponentModel.ISupportInitialize)(formatGroupBox)).EndInit();
         formatGroupBox.ResumeLayout(false);

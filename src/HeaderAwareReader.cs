@@ -16,7 +16,7 @@ internal sealed class HeaderAwareReader : StreamReader
         string val = base.ReadLine();
         // Only one continuation is joined per call, so a joined line that still ends with the
         // marker keeps it.
-        if (val != null && val.EndsWith(czy(-1747116712)))
+        if (val != null && val.EndsWith(Decode(-1747116712)))
         {
             string next = base.ReadLine();
             if (next != null && next.Length > 0)
@@ -43,7 +43,7 @@ internal sealed class HeaderAwareReader : StreamReader
                 {
                     break;
                 }
-                if (line.Trim() == czy(-1747116727))
+                if (line.Trim() == Decode(-1747116727))
                 {
                     return true;
                 }

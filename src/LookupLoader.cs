@@ -11,7 +11,7 @@ internal static class LookupLoader
 
 	static LookupLoader()
 	{
-		if (!SqliteHelper.QueryFile(AppPaths.CategoriesFile, StringDecoder.czy(-1747112081), new Action<DataTable>(LookupLoader.LoadRows)))
+		if (!SqliteHelper.QueryFile(AppPaths.CategoriesFile, StringDecoder.Decode(-1747112081), new Action<DataTable>(LookupLoader.LoadRows)))
 		{
 			LookupLoader.GroupedNames = new Dictionary<int, string[]>(0);
 			LookupLoader.CodeNames = new Dictionary<string, string>(0, StringComparer.Ordinal);

@@ -20,20 +20,20 @@ internal sealed class MessageBoxLocalizationProvider : Telerik.WinControls.RadMe
     {
         if (useCustomText)
         {
-            if (id == StringDecoder.czy(-1747118134))
+            if (id == StringDecoder.Decode(-1747118134))
             {
                 return yesText;
             }
 
-            if (id == StringDecoder.czy(-1747118084))
+            if (id == StringDecoder.Decode(-1747118084))
             {
                 return noText;
             }
 
             // For this id the lookup key itself is returned as the caption.
-            if (id == StringDecoder.czy(-1747118089))
+            if (id == StringDecoder.Decode(-1747118089))
             {
-                return StringDecoder.czy(-1747118089);
+                return StringDecoder.Decode(-1747118089);
             }
         }
 

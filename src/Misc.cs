@@ -10,7 +10,7 @@ internal sealed class FormattedDateFilter : CompositeFilterDescriptor
 	{
 		get
 		{
-			return CompositeFilterDescriptor.GetCompositeExpression(this, new Function<FilterDescriptor, object>((FilterDescriptor descriptor) => ((DateTime)descriptor.Value).ToString(StringDecoder.czy(-1747115924))));
+			return CompositeFilterDescriptor.GetCompositeExpression(this, new Function<FilterDescriptor, object>((FilterDescriptor descriptor) => ((DateTime)descriptor.Value).ToString(StringDecoder.Decode(-1747115924))));
 		}
 	}
 }
@@ -21,7 +21,7 @@ internal sealed class PairFilter : FilterBase
 
 	public PairFilter(params int[] values)
 	{
-		this.SetFilterName(StringDecoder.czy(-1747115319));
+		this.SetFilterName(StringDecoder.Decode(-1747115319));
 		this.values = values;
 	}
 
@@ -38,8 +38,8 @@ internal sealed class PairFilter : FilterBase
 		};
 		if (this.values.Length == 1)
 		{
-			composite.FilterDescriptors.Add(StringDecoder.czy(-1747115319), FilterOperator.IsEqualTo, this.values[0]);
-			composite.FilterDescriptors.Add(StringDecoder.czy(-1747115291), FilterOperator.IsEqualTo, this.values[0]);
+			composite.FilterDescriptors.Add(StringDecoder.Decode(-1747115319), FilterOperator.IsEqualTo, this.values[0]);
+			composite.FilterDescriptors.Add(StringDecoder.Decode(-1747115291), FilterOperator.IsEqualTo, this.values[0]);
 		}
 		else
 		{
@@ -49,8 +49,8 @@ internal sealed class PairFilter : FilterBase
 				{
 					LogicalOperator = FilterLogicalOperator.Or
 				};
-				pair.FilterDescriptors.Add(StringDecoder.czy(-1747115319), FilterOperator.IsEqualTo, this.values[i]);
-				pair.FilterDescriptors.Add(StringDecoder.czy(-1747115291), FilterOperator.IsEqualTo, this.values[i]);
+				pair.FilterDescriptors.Add(StringDecoder.Decode(-1747115319), FilterOperator.IsEqualTo, this.values[i]);
+				pair.FilterDescriptors.Add(StringDecoder.Decode(-1747115291), FilterOperator.IsEqualTo, this.values[i]);
 				composite.FilterDescriptors.Add(pair);
 			}
 		}

@@ -10,7 +10,7 @@ internal static class NetworkTable
 
 	static NetworkTable()
 	{
-		if (!SqliteHelper.QueryFile(AppPaths.UnitsFile, StringDecoder.czy(-1747112081), new Action<DataTable>(NetworkTable.LoadEntries)))
+		if (!SqliteHelper.QueryFile(AppPaths.UnitsFile, StringDecoder.Decode(-1747112081), new Action<DataTable>(NetworkTable.LoadEntries)))
 		{
 			NetworkTable.Entries = new Dictionary<int, CodePair>(0);
 			NetworkTable.CodeMap = new Dictionary<int, int>(0);

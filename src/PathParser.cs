@@ -19,7 +19,7 @@ internal static class PathParser
     {
         // When the settings query fails, an empty lookup is installed so TryParseValue can still
         // call TryGetValue without a null check.
-        if (!SqliteHelper.QueryFile(AppPaths.SettingsFile, czy(-1747112081), LoadLookup))
+        if (!SqliteHelper.QueryFile(AppPaths.SettingsFile, Decode(-1747112081), LoadLookup))
         {
             lookup = new G::Dictionary<string, NamedEntry>(0, StringComparer.Ordinal);
         }
@@ -48,7 +48,7 @@ internal static class PathParser
             case 0: return CodedLabel.FromString(text);
             default:
                 {
-                    throw new ArgumentException(czy(-1747112096));
+                    throw new ArgumentException(Decode(-1747112096));
                 }
         }
     }
@@ -123,7 +123,7 @@ internal static class PathParser
                 }
                 break;
             case 2:
-                if (text != czy(-1747112811) && CodeLocator.TryParse(text, classes, out normalized, out value))
+                if (text != Decode(-1747112811) && CodeLocator.TryParse(text, classes, out normalized, out value))
                 {
                     return true;
                 }
@@ -313,7 +313,7 @@ internal static class PathParser
         // numbers.
         if (text.Length >= 7 && !prefixStripped && PhoneNumberEntry.TryParsePhoneNumber(text, out value))
         {
-            normalized = czy(-1747112821) + text;
+            normalized = Decode(-1747112821) + text;
             return true;
         }
         value = Unknown;
@@ -358,12 +358,12 @@ internal static class PathParser
         {
             var row = rows[index];
             lookup.Add(
-                (string)row[czy(-1747112830)],
+                (string)row[Decode(-1747112830)],
                 new NamedEntry(
-                    (string)row[czy(-1747112783)],
+                    (string)row[Decode(-1747112783)],
                     ParseByKind(
-                        (int)row[czy(-1747112793)],
-                        (string)row[czy(-1747112081)])));
+                        (int)row[Decode(-1747112793)],
+                        (string)row[Decode(-1747112081)])));
         }
     }
 }

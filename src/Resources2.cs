@@ -27,7 +27,7 @@ internal sealed class Resources2 {
         // Without locking, two threads may each build a manager on first use; whichever is stored
         // last is kept.
         if (object.ReferenceEquals(resourceMan, null)) {
-            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(StringDecoder.czy(-1747122718), typeof(Resources2).Assembly);
+            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(StringDecoder.Decode(-1747122718), typeof(Resources2).Assembly);
             resourceMan = temp;
         }
         return resourceMan;

@@ -17,21 +17,21 @@ internal static class SchemaMigrator
 		sqliteCommand = connection.CreateCommand();
 		try
 		{
-			sqliteCommand.CommandText = StringDecoder.czy(-1747121511);
+			sqliteCommand.CommandText = StringDecoder.Decode(-1747121511);
 			sqliteCommand.ExecuteNonQuery();
 			if (flag)
 			{
-				sqliteCommand.CommandText = StringDecoder.czy(-1747121496);
+				sqliteCommand.CommandText = StringDecoder.Decode(-1747121496);
 				sqliteCommand.ExecuteNonQuery();
 			}
 			if (flag2)
 			{
-				sqliteCommand.CommandText = StringDecoder.czy(-1747121417);
+				sqliteCommand.CommandText = StringDecoder.Decode(-1747121417);
 				sqliteCommand.ExecuteNonQuery();
 			}
 			if (flag3)
 			{
-				sqliteCommand.CommandText = StringDecoder.czy(-1747121604);
+				sqliteCommand.CommandText = StringDecoder.Decode(-1747121604);
 				sqliteCommand.ExecuteNonQuery();
 			}
 		}
@@ -55,21 +55,21 @@ internal static class SchemaMigrator
 		sqliteCommand = connection.CreateCommand();
 		try
 		{
-			sqliteCommand.CommandText = StringDecoder.czy(-1747121599);
+			sqliteCommand.CommandText = StringDecoder.Decode(-1747121599);
 			sqliteCommand.ExecuteNonQuery();
 			if (flag)
 			{
-				sqliteCommand.CommandText = StringDecoder.czy(-1747121250);
+				sqliteCommand.CommandText = StringDecoder.Decode(-1747121250);
 				sqliteCommand.ExecuteNonQuery();
 			}
 			if (flag2)
 			{
-				sqliteCommand.CommandText = StringDecoder.czy(-1747121231);
+				sqliteCommand.CommandText = StringDecoder.Decode(-1747121231);
 				sqliteCommand.ExecuteNonQuery();
 			}
 			if (flag3)
 			{
-				sqliteCommand.CommandText = StringDecoder.czy(-1747121205);
+				sqliteCommand.CommandText = StringDecoder.Decode(-1747121205);
 				sqliteCommand.ExecuteNonQuery();
 			}
 		}
@@ -85,15 +85,15 @@ internal static class SchemaMigrator
 	public static void ReadSchemaFlags(SQLiteConnection connection, out bool hasLocation, out bool hasVoice, out bool hasSms, out int count)
 	{
 		DataTable dataTable;
-		SqliteHelper.TryExecuteQuery(connection, StringDecoder.czy(-1747121377), out dataTable);
-		hasLocation = (string)dataTable.Rows[2][StringDecoder.czy(-1747121377)] == StringDecoder.czy(-1747121392);
-		string[] array = ((string)dataTable.Rows[1][StringDecoder.czy(-1747121377)]).Split(new char[]
+		SqliteHelper.TryExecuteQuery(connection, StringDecoder.Decode(-1747121377), out dataTable);
+		hasLocation = (string)dataTable.Rows[2][StringDecoder.Decode(-1747121377)] == StringDecoder.Decode(-1747121392);
+		string[] array = ((string)dataTable.Rows[1][StringDecoder.Decode(-1747121377)]).Split(new char[]
 		{
 			','
 		});
-		hasVoice = (array[0] == StringDecoder.czy(-1747121392));
-		hasSms = (array[1] == StringDecoder.czy(-1747121392));
-		count = ((string)dataTable.Rows[0][StringDecoder.czy(-1747121377)]).Split(new char[]
+		hasVoice = (array[0] == StringDecoder.Decode(-1747121392));
+		hasSms = (array[1] == StringDecoder.Decode(-1747121392));
+		count = ((string)dataTable.Rows[0][StringDecoder.Decode(-1747121377)]).Split(new char[]
 		{
 			','
 		}).Length - 1;

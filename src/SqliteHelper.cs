@@ -16,7 +16,7 @@ internal static class SqliteHelper
         catch
         {
             // Any load failure is reported to the user once and turned into false.
-            AppUi.ShowError(StringDecoder.czy(-1747120899));
+            AppUi.ShowError(StringDecoder.Decode(-1747120899));
             return false;
         }
     }
@@ -29,9 +29,9 @@ internal static class SqliteHelper
     {
         // A path that starts with the first prefix but not the second gets the first prefix added
         // once more in front.
-        if (value.StartsWith(StringDecoder.czy(-1747120928)) && !value.StartsWith(StringDecoder.czy(-1747121125)))
+        if (value.StartsWith(StringDecoder.Decode(-1747120928)) && !value.StartsWith(StringDecoder.Decode(-1747121125)))
         {
-            value = StringDecoder.czy(-1747120928) + value;
+            value = StringDecoder.Decode(-1747120928) + value;
         }
 
         System.Data.SQLite.SQLiteConnectionStringBuilder _ = new()
@@ -80,9 +80,9 @@ internal static class SqliteHelper
     {
         // When the SQL lacks the searched keyword it is wrapped between two fixed fragments before
         // running.
-        if (sql.IndexOf(StringDecoder.czy(-1747121140), System.StringComparison.OrdinalIgnoreCase) == -1)
+        if (sql.IndexOf(StringDecoder.Decode(-1747121140), System.StringComparison.OrdinalIgnoreCase) == -1)
         {
-            sql = StringDecoder.czy(-1747121149) + sql + StringDecoder.czy(-1747121111);
+            sql = StringDecoder.Decode(-1747121149) + sql + StringDecoder.Decode(-1747121111);
         }
 
         try
@@ -150,7 +150,7 @@ internal static class SqliteHelper
     /// </summary>
     public static bool TryGetColumnNames(string filepath, out System.Collections.Generic.List<string> result)
     {
-        if (TryQueryFile(filepath, StringDecoder.czy(-1747121119), out System.Data.DataTable table))
+        if (TryQueryFile(filepath, StringDecoder.Decode(-1747121119), out System.Data.DataTable table))
         {
             using (table)
             {
@@ -164,7 +164,7 @@ internal static class SqliteHelper
 
     public static bool TryGetColumnNamesFromConnection(System.Data.SQLite.SQLiteConnection connection, out System.Collections.Generic.List<string> result)
     {
-        if (TryExecuteQuery(connection, StringDecoder.czy(-1747121119), out System.Data.DataTable table))
+        if (TryExecuteQuery(connection, StringDecoder.Decode(-1747121119), out System.Data.DataTable table))
         {
             using (table)
             {
@@ -181,7 +181,7 @@ internal static class SqliteHelper
         // Each row's value is cast to string, so a null or non-text value in that column throws
         // here.
         result = new(tableInfo.Rows.Count);
-        System.Data.DataColumn column = tableInfo.Columns[StringDecoder.czy(-1747120748)];
+        System.Data.DataColumn column = tableInfo.Columns[StringDecoder.Decode(-1747120748)];
         for (int i = 0;i < tableInfo.Rows.Count;i++)
         {
             result.Add((string)tableInfo.Rows[i][column]);
@@ -205,8 +205,8 @@ internal static class SqliteHelper
         sbInsert = new();
         sbValues = new();
 
-        sbInsert.AppendFormat(StringDecoder.czy(-1747120759), tableName);
-        sbValues.AppendFormat(StringDecoder.czy(-1747120736), tableName);
+        sbInsert.AppendFormat(StringDecoder.Decode(-1747120759), tableName);
+        sbValues.AppendFormat(StringDecoder.Decode(-1747120736), tableName);
 
         int columnCount = dt.Columns.Count;
         for (int n = 0;n < columnCount;n++)
@@ -216,37 +216,37 @@ internal static class SqliteHelper
             // Columns of any type not listed keep the String mapping and the default type name.
             System.TypeCode typeCode = System.Type.GetTypeCode(column.DataType);
             System.Data.DbType dbType = System.Data.DbType.String;
-            string valueName = StringDecoder.czy(-1747120701);
+            string valueName = StringDecoder.Decode(-1747120701);
             switch (typeCode)
             {
                 case System.TypeCode.Boolean:
                     dbType = System.Data.DbType.Boolean;
-                    valueName = StringDecoder.czy(-1747120652);
+                    valueName = StringDecoder.Decode(-1747120652);
                     break;
                 case System.TypeCode.DateTime:
                     dbType = System.Data.DbType.DateTime;
-                    valueName = StringDecoder.czy(-1747120663);
+                    valueName = StringDecoder.Decode(-1747120663);
                     break;
                 case System.TypeCode.Double:
                     dbType = System.Data.DbType.Double;
-                    valueName = StringDecoder.czy(-1747120866);
+                    valueName = StringDecoder.Decode(-1747120866);
                     break;
                 case System.TypeCode.Int32:
                     dbType = System.Data.DbType.Int32;
-                    valueName = StringDecoder.czy(-1747120883);
+                    valueName = StringDecoder.Decode(-1747120883);
                     break;
                 case System.TypeCode.Int64:
                     dbType = System.Data.DbType.Int64;
-                    valueName = StringDecoder.czy(-1747120889);
+                    valueName = StringDecoder.Decode(-1747120889);
                     break;
                 case System.TypeCode.String:
                     dbType = System.Data.DbType.String;
-                    valueName = StringDecoder.czy(-1747120701);
+                    valueName = StringDecoder.Decode(-1747120701);
                     break;
             }
 
-            sbInsert.AppendFormat(StringDecoder.czy(-1747120843), column.ColumnName, valueName);
-            sbValues.AppendFormat(StringDecoder.czy(-1747120857), n);
+            sbInsert.AppendFormat(StringDecoder.Decode(-1747120843), column.ColumnName, valueName);
+            sbValues.AppendFormat(StringDecoder.Decode(-1747120857), n);
 
             // Parameters are named by column index, so parameter n pairs with ItemArray[n] below.
             param.Add(n.ToString(), dbType);

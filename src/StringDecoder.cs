@@ -4,13 +4,8 @@
 /// </summary>
 internal static class StringDecoder
 {
-    public static string czy(int id)
-    {
-        return string.Empty;
-    }
-
     public static string Decode(int id)
     {
-        return czy(id);
+        return string.Empty;
     }
 }

@@ -14,11 +14,11 @@ internal static class TypeExtensions
 	{
 		if (type == null)
 		{
-			throw new ArgumentNullException(StringDecoder.czy(-1747115242));
+			throw new ArgumentNullException(StringDecoder.Decode(-1747115242));
 		}
 		if (delegateType == null)
 		{
-			throw new ArgumentNullException(StringDecoder.czy(-1747115253));
+			throw new ArgumentNullException(StringDecoder.Decode(-1747115253));
 		}
 		Type[] genericArguments = delegateType.GetGenericArguments();
 		Type[] parameterTypes = (genericArguments.Length > 1)
@@ -28,11 +28,11 @@ internal static class TypeExtensions
 		if (constructor == null)
 		{
 			string reason = (parameterTypes.Length == 0)
-				? StringDecoder.czy(-1747115213)
-				: StringDecoder.czy(-1747115139);
-			throw new InvalidProgramException(StringDecoder.czy(-1747115204) + type.Name + reason);
+				? StringDecoder.Decode(-1747115213)
+				: StringDecoder.Decode(-1747115139);
+			throw new InvalidProgramException(StringDecoder.Decode(-1747115204) + type.Name + reason);
 		}
-		DynamicMethod factory = new DynamicMethod(StringDecoder.czy(-1747115891) + type.Name, type, parameterTypes, type);
+		DynamicMethod factory = new DynamicMethod(StringDecoder.Decode(-1747115891) + type.Name, type, parameterTypes, type);
 		ILGenerator generator = factory.GetILGenerator();
 		for (int index = 0; index < parameterTypes.Length; index++)
 		{

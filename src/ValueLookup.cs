@@ -15,7 +15,7 @@ internal static class ValueLookup
     static ValueLookup()
     {
         // A failed query leaves an empty map, so lookups miss instead of hitting a null reference.
-        if (!SqliteHelper.QueryFile(AppPaths.KeymapFile, czy(-1747112081), LoadItems))
+        if (!SqliteHelper.QueryFile(AppPaths.KeymapFile, Decode(-1747112081), LoadItems))
         {
             Items = new G::Dictionary<int, CodePair>(0);
         }
@@ -23,9 +23,9 @@ internal static class ValueLookup
 
     internal static void LoadItems(SDT table)
     {
-        var keyColumn = table.Columns[czy(-1747118163)];
-        var firstColumn = table.Columns[czy(-1747118170)];
-        var secondColumn = table.Columns[czy(-1747118123)];
+        var keyColumn = table.Columns[Decode(-1747118163)];
+        var firstColumn = table.Columns[Decode(-1747118170)];
+        var secondColumn = table.Columns[Decode(-1747118123)];
         var rows = table.Rows;
         Items = new G::Dictionary<int, CodePair>(rows.Count);
         for (int index = 0; index < rows.Count; index++)
