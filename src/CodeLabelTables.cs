@@ -1,4 +1,4 @@
-// Names of mobile operators, by the operator number CodeTable2 and CodePair use.
+// Names of mobile operators, by the operator number MobileNetworkTable and CodePair use.
 static class CodeLabelTables
 {
 	public static readonly string[] ShortLabels =

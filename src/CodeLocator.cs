@@ -24,7 +24,7 @@ sealed class CodeLocator : CodedText
             if (length >= 12 && TextParser.TryExtract(text, out extracted) == true)
             {
                 text = extracted;
-                charClass = PathParser.CountCharClasses(extracted);
+                charClass = ValueClassifier.CountCharClasses(extracted);
             }
             else
             {
@@ -37,9 +37,9 @@ sealed class CodeLocator : CodedText
                 if (char.IsLetter(text[length]) == true)
                 {
                     prefix = text.Substring(0, length);
-                    if (PathParser.CountCharClasses(prefix) == 1)
+                    if (ValueClassifier.CountCharClasses(prefix) == 1)
                     {
-                        return PathParser.TryParseDigits(prefix, out normalized, out result);  // Fast track.
+                        return ValueClassifier.TryParseDigits(prefix, out normalized, out result);  // Fast track.
                     }
                 }
             }

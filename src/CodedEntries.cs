@@ -18,17 +18,17 @@ internal static class StringTables
 		"Latest Type"
 	};
 
-	public static readonly mt[] ResourceKinds = new mt[]
+	public static readonly ResourceKind[] ResourceKinds = new ResourceKind[]
 	{
-		mt.Text,
-		mt.Number,
-		mt.Text,
-		mt.Number,
-		mt.Text,
-		mt.Number,
-		mt.Text,
-		mt.Number,
-		mt.Number
+		ResourceKind.Text,
+		ResourceKind.Number,
+		ResourceKind.Text,
+		ResourceKind.Number,
+		ResourceKind.Text,
+		ResourceKind.Number,
+		ResourceKind.Text,
+		ResourceKind.Number,
+		ResourceKind.Number
 	};
 }
 
@@ -53,7 +53,7 @@ internal sealed class PrefixEntry : CodedText
 		}
 		int code = IntNumberParser.ParseInt(text, 0, 5);
 		CodePair pair;
-		if (mb.crm.TryGetValue(code, out pair))
+		if (MobileSeries.Entries.TryGetValue(code, out pair))
 		{
 			entry = new PrefixEntry
 			{
@@ -133,7 +133,7 @@ internal sealed class CarrierEntry : CodedText
 		{
 			return false;
 		}
-		if (mb.crm.ContainsKey(IntNumberParser.ParseInt(text, 0, 5)))
+		if (MobileSeries.Entries.ContainsKey(IntNumberParser.ParseInt(text, 0, 5)))
 		{
 			return false;
 		}

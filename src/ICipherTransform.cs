@@ -6,7 +6,7 @@ internal interface ICipherTransform
 {
     string GetDescription();
 
-    void Configure(bool forEncryption, gp parameters);
+    void Configure(bool forEncryption, ICipherParameters parameters);
 
     int GetBlockSize();
 

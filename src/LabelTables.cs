@@ -1,4 +1,4 @@
-// Names of India's telecom circles, by the circle number CodeTable2 and CodePair use.
+// Names of India's telecom circles, by the circle number MobileNetworkTable and CodePair use.
 static class LabelTables
 {
 	public static readonly string[] PrimaryLabels =

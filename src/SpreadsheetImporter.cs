@@ -33,9 +33,9 @@ static class SpreadsheetImporter
     /// Returns true only when a format was settled; on failure the error has already been shown and
     /// format stays Unknown.
     /// </summary>
-    public static bool TryDetectFileType(string fileName, out ExportFormat2 format)
+    public static bool TryDetectFileType(string fileName, out FileFormat format)
     {
-        format = ExportFormat2.Unknown;
+        format = FileFormat.Unknown;
         bool ok = false;
         FileStream stream = null;
         try
@@ -51,15 +51,15 @@ static class SpreadsheetImporter
                 stream.Read(header, 0, header.Length);
                 if (MatchesSignature(header, XlsSignature))
                 {
-                    format = ExportFormat2.XLS;
+                    format = FileFormat.XLS;
                 }
                 else if (MatchesSignature(header, XlsxSignature))
                 {
-                    format = ExportFormat2.XLSX;
+                    format = FileFormat.XLSX;
                 }
                 else if (MatchesSignature(header, PdfSignature))
                 {
-                    format = ExportFormat2.PDF;
+                    format = FileFormat.PDF;
                 }
                 else
                 {
@@ -67,7 +67,7 @@ static class SpreadsheetImporter
                     {
                         // Text that parses as markup becomes HTML or HTMLX; any other text of a
                         // readable encoding is treated as CSV.
-                        format = TryDetectHtmlFormat(stream, encoding, out ExportFormat2 htmlFormat) ? htmlFormat : ExportFormat2.CSV;
+                        format = TryDetectHtmlFormat(stream, encoding, out FileFormat htmlFormat) ? htmlFormat : FileFormat.CSV;
                     }
                     else
                     {
@@ -174,7 +174,7 @@ static class SpreadsheetImporter
         return matches;
     }
 
-    private static bool TryDetectHtmlFormat(FileStream stream, Encoding encoding, out ExportFormat2 format)
+    private static bool TryDetectHtmlFormat(FileStream stream, Encoding encoding, out FileFormat format)
     {
         // Only the first 1024 bytes (or fewer for a short file) are parsed, so tags further in are
         // not seen.
@@ -204,10 +204,10 @@ static class SpreadsheetImporter
         // marks a full document, anything else HTMLX, which is later converted to XLSX.
         if (tags.Count > 0 && !tags.Any(string.IsNullOrEmpty))
         {
-            format = tags.Contains("HTML") || tags.Contains("HTML5") ? ExportFormat2.HTML : ExportFormat2.HTMLX;
+            format = tags.Contains("HTML") || tags.Contains("HTML5") ? FileFormat.HTML : FileFormat.HTMLX;
             return true;
         }
-        format = ExportFormat2.Unknown;
+        format = FileFormat.Unknown;
         return false;
     }
 
@@ -215,7 +215,7 @@ static class SpreadsheetImporter
     /// rowCount 0 reads every row; a nonzero value also caps the columns, see ConvertSheetToTable.
     /// Returns false if loading fails or the sheet dialog is cancelled.
     /// </summary>
-    public static bool LoadSheet(string fileName, ExportFormat2 format, bool selectSheet, bool columnHeaders, bool removeEmptyColumns, out DataTable table, out bool isKnownDocument, int rowCount, bool removeHiddenColumns)
+    public static bool LoadSheet(string fileName, FileFormat format, bool selectSheet, bool columnHeaders, bool removeEmptyColumns, out DataTable table, out bool isKnownDocument, int rowCount, bool removeHiddenColumns)
     {
         table = null;
         isKnownDocument = false;
@@ -242,7 +242,7 @@ static class SpreadsheetImporter
         return true;
     }
 
-    public static bool LoadSheets(string fileName, ExportFormat2 format, bool columnHeaders, out DataTable[] tables)
+    public static bool LoadSheets(string fileName, FileFormat format, bool columnHeaders, out DataTable[] tables)
     {
         if (LoadWorkbook(fileName, format, out ExcelFile workbook))
         {
@@ -275,16 +275,16 @@ static class SpreadsheetImporter
     /// HTMLX is converted to XLSX first; a load that fails with "Unknown file format." retries
     /// through the same conversion.
     /// </summary>
-    public static bool LoadWorkbook(string fileName, ExportFormat2 format, out ExcelFile workbook)
+    public static bool LoadWorkbook(string fileName, FileFormat format, out ExcelFile workbook)
     {
         workbook = null;
         LoadOptions options;
-        if (format == ExportFormat2.HTMLX)
+        if (format == FileFormat.HTMLX)
         {
             if (TryConvertHtmlToXlsx(fileName, out string convertedFile))
             {
                 fileName = convertedFile;
-                format = ExportFormat2.XLSX;
+                format = FileFormat.XLSX;
             }
             else
             {
@@ -294,13 +294,13 @@ static class SpreadsheetImporter
         }
         switch (format)
         {
-            case ExportFormat2.XLS:
+            case FileFormat.XLS:
                 options = LoadOptions.XlsDefault;
                 break;
-            case ExportFormat2.XLSX:
+            case FileFormat.XLSX:
                 options = LoadOptions.XlsxDefault;
                 break;
-            case ExportFormat2.CSV:
+            case FileFormat.CSV:
                 // Separator settings come from an optional file beside the data, named "<data
                 // file>.ini".
                 LoadCsvOptions(fileName + ".ini", out CsvOptions csvOptions);
@@ -324,7 +324,7 @@ static class SpreadsheetImporter
                 csvLoadOptions.AllowNewLineInQuotes = csvOptions.AllowNewLineInQuotes;
                 options = csvLoadOptions;
                 break;
-            case ExportFormat2.HTML:
+            case FileFormat.HTML:
                 var htmlLoadOptions = LoadOptions.HtmlDefault;
                 htmlLoadOptions.ParseNumbers = false;
                 options = htmlLoadOptions;
@@ -334,7 +334,7 @@ static class SpreadsheetImporter
         }
         try
         {
-            if (format == ExportFormat2.CSV)
+            if (format == FileFormat.CSV)
             {
                 if (CsvStreamOpener.dat(fileName, out StreamReader csvReader))
                 {
@@ -359,7 +359,7 @@ static class SpreadsheetImporter
             {
                 if (TryConvertHtmlToXlsx(fileName, out string convertedFile))
                 {
-                    format = ExportFormat2.XLSX;
+                    format = FileFormat.XLSX;
                     workbook = ExcelFile.Load(convertedFile, LoadOptions.XlsxDefault);
                 }
                 else
@@ -421,8 +421,8 @@ static class SpreadsheetImporter
         // A workbook without the FileFormat property is treated as Excel.
         if (sheet.Parent.DocumentProperties.Custom.TryGetValue("FileFormat", out object storedFormat))
         {
-            var fileFormat = (ExportFormat2)storedFormat;
-            isExcel = fileFormat == ExportFormat2.XLS || fileFormat == ExportFormat2.XLSX;
+            var fileFormat = (FileFormat)storedFormat;
+            isExcel = fileFormat == FileFormat.XLS || fileFormat == FileFormat.XLSX;
         }
         if (isExcel) // Excel
         {
@@ -616,7 +616,7 @@ static class SpreadsheetImporter
             fileName = dialog.FileName;
         }
         // The sheet is always chosen by the user and column headers are always on.
-        if (TryDetectFileType(fileName, out ExportFormat2 format) && LoadSheet(fileName, format, true, true, false, out table, out _, 0, true))
+        if (TryDetectFileType(fileName, out FileFormat format) && LoadSheet(fileName, format, true, true, false, out table, out _, 0, true))
         {
             if (table.Rows.Count > 0)
             {

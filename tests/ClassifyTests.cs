@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Xunit;
 
 /// <summary>
-/// Classifying pasted values through PathParser on the shipped data files.
+/// Classifying pasted values through ValueClassifier on the shipped data files.
 /// </summary>
 public class ClassifyTests
 {
@@ -10,7 +10,7 @@ public class ClassifyTests
 
 	static CodedText Parse(string text, out string normalized)
 	{
-		Assert.True(PathParser.TryParseValue(text, out normalized, out CodedText value, true));
+		Assert.True(ValueClassifier.TryParseValue(text, out normalized, out CodedText value, true));
 		seen.Add(value);
 		return value;
 	}
@@ -80,7 +80,7 @@ public class ClassifyTests
 	[InlineData("+-*/")]
 	public void EmptyOrSymbolsOnlyMatchNothing(string text)
 	{
-		Assert.False(PathParser.TryParseValue(text, out string normalized, out CodedText value, true));
+		Assert.False(ValueClassifier.TryParseValue(text, out string normalized, out CodedText value, true));
 		Assert.Equal(string.Empty, normalized);
 		Assert.Null(value);
 	}
@@ -105,7 +105,7 @@ public class ClassifyTests
 			{
 				continue;
 			}
-			CodedText back = PathParser.ParseByKind(entry.Kind, entry.ToString());
+			CodedText back = ValueClassifier.ParseByKind(entry.Kind, entry.ToString());
 			Assert.IsType(entry.GetType(), back);
 			Assert.Equal(entry.Code, back.Code);
 			Assert.Equal(entry.Name, back.Name);
@@ -115,12 +115,12 @@ public class ClassifyTests
 	[Fact]
 	public void NetworkLookupsAndPairTextAgree()
 	{
-		Assert.True(CodeTable2.TryGetEntry(404, 10, out CodeEntry delhi));
+		Assert.True(MobileNetworkTable.TryGetEntry(404, 10, out CodeEntry delhi));
 		Assert.Equal("DelhixAirtel", CodePair.Of(delhi.cpv, delhi.cpw).ToString());
-		foreach (CodeEntry entry in CodeTable2.Entries)
+		foreach (CodeEntry entry in MobileNetworkTable.Entries)
 		{
-			Assert.True(CodeTable2.TryGetEntry(entry.cpt, entry.cpu, out CodeEntry byNetwork));
-			Assert.True(CodeTable2.TryGetEntryByCode(entry.cpv, entry.cpw, out CodeEntry byCode));
+			Assert.True(MobileNetworkTable.TryGetEntry(entry.cpt, entry.cpu, out CodeEntry byNetwork));
+			Assert.True(MobileNetworkTable.TryGetEntryByCode(entry.cpv, entry.cpw, out CodeEntry byCode));
 			Assert.Same(entry, byNetwork);
 			Assert.Same(entry, byCode);
 			string text = CodePair.Of(entry.cpv, entry.cpw).ToString();

@@ -130,7 +130,7 @@ public class OwnGapsTests
         }
         using (var stream = File.Create(book)) workbook.Write(stream);
         GemBox.Spreadsheet.SpreadsheetInfo.SetLicense("FREE-LIMITED-KEY");
-        Assert.True(SpreadsheetImporter.LoadSheets(book, ExportFormat2.XLSX, true, out DataTable[] tables));
+        Assert.True(SpreadsheetImporter.LoadSheets(book, FileFormat.XLSX, true, out DataTable[] tables));
         Assert.Equal(new[] { "book_Alpha", "book_Beta" }, tables.Select(t => t.ExtendedProperties["name"]));
         Assert.True(SpreadsheetExporter.ExportTables(tables, ExportFormat.Xlsx, Path.Combine(dir, "out"), false, false, null));
         using (var stream = File.OpenRead(Path.Combine(dir, "out.xlsx")))

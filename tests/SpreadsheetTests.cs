@@ -27,9 +27,9 @@ public class SpreadsheetTests
     }
 
     /// <summary>Detects the file's type, checks it, and loads its first sheet with headers, hidden columns dropped.</summary>
-    static DataTable Import(string file, ExportFormat2 expected, out bool known)
+    static DataTable Import(string file, FileFormat expected, out bool known)
     {
-        var format = ExportFormat2.Unknown;
+        var format = FileFormat.Unknown;
         DataTable table = null;
         var isKnown = false;
         Assert.True(CloseMessages(() => SpreadsheetImporter.TryDetectFileType(file, out format) && SpreadsheetImporter.LoadSheet(file, format, false, true, false, out table, out isKnown, 0, true), out int shown), file);
@@ -52,7 +52,7 @@ public class SpreadsheetTests
         // Text files carry a byte-order mark: without one the importer re-encodes with Encoding.Default, which on Mono adds one.
         File.WriteAllText(file, "Name;Place;Code\r\n\"Smith; \"\"J\"\"\nline\";Delhi;007\r\nAnn;Pune, West;010\r\nBob;Agra;1.50\r\n\r\nAfter;the;" + new string('x', 40) + "\r\n", new UTF8Encoding(true));
         File.WriteAllText(file + ".ini", "[SEPARATORS]\r\nALLOW_NEWLINE = true\r\n");
-        var table = Import(file, ExportFormat2.CSV, out _);
+        var table = Import(file, FileFormat.CSV, out _);
         Assert.Equal(new[] { "Name", "Place", "Code" }, Header(table));
         Assert.Equal(new[] { "Smith; \"J\"\nline", "Delhi", "007" }, Row(table, 0));
         Assert.Equal(new[] { "Ann", "Pune, West", "010" }, Row(table, 1));
@@ -61,7 +61,7 @@ public class SpreadsheetTests
         Assert.Equal(3, table.Rows.Count);
         // Every "1" leaves a column name unless the name left would repeat another.
         File.WriteAllText(file, "Id;Id;Cell1D\r\n" + string.Concat(Enumerable.Repeat("7;8;" + new string('x', 40) + "\r\n", 3)), new UTF8Encoding(true));
-        Assert.Equal(new[] { "Id", "Id1", "CellD" }, Header(Import(file, ExportFormat2.CSV, out _)));
+        Assert.Equal(new[] { "Id", "Id1", "CellD" }, Header(Import(file, FileFormat.CSV, out _)));
     }
 
     [Fact]
@@ -88,7 +88,7 @@ public class SpreadsheetTests
         sheet.SetColumnHidden(3, true);
         book.GetProperties().CoreProperties.Title = "AldeLia Cell Coord Data";
         using (var stream = File.Create(file)) book.Write(stream);
-        var table = Import(file, ExportFormat2.XLSX, out bool known);
+        var table = Import(file, FileFormat.XLSX, out bool known);
         Assert.True(known);
         Assert.Equal(new[] { "Id", "Block", "Side" }, Header(table));
         Assert.Equal(new[] { "a", "M", "" }, Row(table, 0));
@@ -109,7 +109,7 @@ public class SpreadsheetTests
         }
         using (var stream = File.Create(file)) book.Write(stream);
         Assert.True(SpreadsheetImporter.TryDetectFileType(file, out var format));
-        Assert.Equal(ExportFormat2.XLS, format);
+        Assert.Equal(FileFormat.XLS, format);
         Assert.True(SpreadsheetImporter.LoadSheets(file, format, true, out var tables));
         Assert.Equal(2, tables.Length);
         Assert.Equal(new[] { "Value" }, Header(tables[1]));
@@ -122,7 +122,7 @@ public class SpreadsheetTests
         var file = TempFile("page.html");
         File.WriteAllText(file, "<html><head><title>Towers</title></head><body><p>Intro</p><table><tr><th>Id</th><th>Name</th></tr>" +
             "<tr><td>0012</td><td> A &amp; B </td></tr><tr><td>7</td><td>C</td></tr></table></body></html>", new UTF8Encoding(true));
-        var table = Import(file, ExportFormat2.HTML, out _);
+        var table = Import(file, FileFormat.HTML, out _);
         Assert.Equal(new[] { "Id", "Name" }, Header(table));
         Assert.Equal(new[] { "0012", "A & B" }, Row(table, 0));
         Assert.Equal(2, table.Rows.Count);
@@ -170,7 +170,7 @@ public class SpreadsheetTests
         var date = new DateTime(2024, 5, 28).ToString("dd-MMM-yyyy");
         var dateTime = new DateTime(2024, 5, 28, 13, 45, 0).ToString("dd-MMM-yyyy HH:mm");
         var formats = new[] { ExportFormat.Xlsx, ExportFormat.Xls, ExportFormat.Csv, ExportFormat.Html, ExportFormat.Ods, ExportFormat.Pdf, ExportFormat.Xps };
-        var types = new[] { ExportFormat2.XLSX, ExportFormat2.XLS, ExportFormat2.CSV, ExportFormat2.HTML };
+        var types = new[] { FileFormat.XLSX, FileFormat.XLS, FileFormat.CSV, FileFormat.HTML };
         string seen = null;
         for (var i = 0; i < formats.Length; i++)
         {

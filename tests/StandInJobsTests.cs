@@ -75,8 +75,8 @@ public class StandInJobsTests
     {
         var file = Path.Combine(TempFolder(), "fragment.htm");
         File.WriteAllText(file, "<table>\r\n<tr><th>Number</th><th>City</th></tr>\r\n<tr><td>9822123456</td><td>Pune</td></tr>\r\n<tr><td>9811765432</td><td>Delhi</td></tr>\r\n</table>\r\n", new System.Text.UTF8Encoding(true));
-        Assert.True(SpreadsheetImporter.TryDetectFileType(file, out ExportFormat2 format));
-        Assert.Equal(ExportFormat2.HTMLX, format);
+        Assert.True(SpreadsheetImporter.TryDetectFileType(file, out FileFormat format));
+        Assert.Equal(FileFormat.HTMLX, format);
         DataTable table = null;
         Assert.True(WithForm<Form, bool>(() => SpreadsheetImporter.LoadSheet(file, format, false, true, false, out table, out _, 0, true), form => form.Close()));
         Assert.Equal(new[] { "Number", "City" }, table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
@@ -104,7 +104,7 @@ public class StandInJobsTests
         var file = Path.Combine(TempFolder(), "calls.csv");
         File.WriteAllText(file, "Number:Note, day, time\r\n0221234567:late, Monday, night\r\n0117654321:short, Friday, noon\r\n");
         File.WriteAllText(file + ".ini", "[SEPARATORS]\r\nEXTRA = :\r\nNEGATIVE = ,\r\n");
-        Assert.True(SpreadsheetImporter.LoadSheet(file, ExportFormat2.CSV, false, true, false, out var table, out _, 0, true));
+        Assert.True(SpreadsheetImporter.LoadSheet(file, FileFormat.CSV, false, true, false, out var table, out _, 0, true));
         Assert.Equal(2, table.Columns.Count);
         Assert.Equal("late, Monday, night", table.Rows[0][1]);
     }

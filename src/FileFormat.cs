@@ -1,4 +1,4 @@
-internal enum ExportFormat2
+internal enum FileFormat
 {
     /// <summary>
     /// Zero is Unknown, so a default-initialised field reads as no format.

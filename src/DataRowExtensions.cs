@@ -1,6 +1,6 @@
 using System.Data;
 
-internal static class DataRowExtensions2
+internal static class DataRowExtensions
 {
     public static void CopyRowTo(this DataRow row, string[] target)
     {

@@ -11,11 +11,11 @@ using static CodedLabel;
 /// Classifies a pasted identifier by its mix of digits, letters and other characters and hands it
 /// to the matching parser.
 /// </summary>
-internal static class PathParser
+internal static class ValueClassifier
 {
     private static G::Dictionary<string, NamedEntry> lookup;
 
-    static PathParser()
+    static ValueClassifier()
     {
         // When the settings query fails, an empty lookup is installed so TryParseValue can still
         // call TryGetValue without a null check.

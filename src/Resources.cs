@@ -5,7 +5,7 @@
 /// </summary>
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-internal sealed class Resources2 {
+internal sealed class Resources {
     
     /// <summary>
     /// Created lazily on first use and then reused for every lookup.
@@ -17,7 +17,7 @@ internal sealed class Resources2 {
     /// </summary>
     private static global::System.Globalization.CultureInfo resourceCulture;
     
-    internal Resources2() {
+    internal Resources() {
     }
     
     /// <summary>
@@ -27,7 +27,7 @@ internal sealed class Resources2 {
         // Without locking, two threads may each build a manager on first use; whichever is stored
         // last is kept.
         if (object.ReferenceEquals(resourceMan, null)) {
-            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(StringDecoder.Decode(-1747122718), typeof(Resources2).Assembly);
+            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(StringDecoder.Decode(-1747122718), typeof(Resources).Assembly);
             resourceMan = temp;
         }
         return resourceMan;

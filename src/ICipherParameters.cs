@@ -1,6 +1,6 @@
 /// <summary>
 /// Cipher parameters handed to ICipherTransform.Configure; a marker with no members.
 /// </summary>
-internal interface gp
+internal interface ICipherParameters
 {
 }

@@ -5,7 +5,7 @@ using System.Linq;
 /// Static table of network codes, each entry reachable both by its network pair and by its group
 /// and code pair.
 /// </summary>
-internal static class CodeTable2
+internal static class MobileNetworkTable
 {
     public static readonly List<CodeEntry> Entries;
     public static readonly Dictionary<int, CodeEntry> EntriesByNetwork;
@@ -15,7 +15,7 @@ internal static class CodeTable2
     /// entry whose network pair or group and code pair already exists makes the type initializer
     /// fail on first use.
     /// </summary>
-    static CodeTable2()
+    static MobileNetworkTable()
     {
         // The capacity matches the number of entries listed; it only presizes the list, so adding
         // more entries stays correct.

@@ -2,20 +2,20 @@
 using System.Collections.Generic;
 using System.Data;
 
-static class mb
+static class MobileSeries
 {
 	/// <summary>
 	/// Empty when the table cannot be read; a duplicate series makes the load throw.
 	/// </summary>
-	public static readonly Dictionary<int, CodePair> crm = new Dictionary<int, CodePair>();
+	public static readonly Dictionary<int, CodePair> Entries = new Dictionary<int, CodePair>();
 
-	static mb()
+	static MobileSeries()
 	{
 		SqliteHelper.QueryFile(AppPaths.DataExportFile, "SELECT series, circle, operator FROM MobileSeries;", table =>
 		{
 			foreach (DataRow row in table.Rows)
 			{
-				crm.Add((int)row[0], CodePair.Of((int)row[1], (int)row[2]));
+				Entries.Add((int)row[0], CodePair.Of((int)row[1], (int)row[2]));
 			}
 		});
 	}

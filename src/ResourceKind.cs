@@ -1,7 +1,7 @@
 /// <summary>
 /// The kind of value a StringTables resource holds.
 /// </summary>
-internal enum mt
+internal enum ResourceKind
 {
     Text,
     Number
