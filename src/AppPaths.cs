@@ -59,7 +59,7 @@ static class AppPaths
 		// Some members named Directory hold file paths; check the value, not the name, before
 		// combining.
 		ImportDirectory = BaseDirectory + @"\Invalid Locations.xml";
-		ToolsDirectory = BaseDirectory + @"\Data\telephony.dat";
+		ToolsDirectory = BaseDirectory + @"\Data\telephony.TryOpenHeaderReader";
 		DataBackupFile = DataDirectory + "Data.lvdb";
 		DataExportFile = DataDirectory + "Administrative Data.sqlite";
 		DataImportFile = DataDirectory + "Area S.mdb";
@@ -78,9 +78,9 @@ static class AppPaths
 		TemplateFile = ResourceDirectory + "Template.xml";
 		LogFile = ResourceDirectory + "Log.txt";
 		ErrorLogFile = ResourceDirectory + "Error Log.txt";
-		CacheFile = ResourceDirectory + "Cache.dat";
+		CacheFile = ResourceDirectory + "Cache.TryOpenHeaderReader";
 		PluginConfigFile = ResourceDirectory + "Plugin.ini";
-		PluginDataFile = ResourceDirectory + "Plugin.dat";
+		PluginDataFile = ResourceDirectory + "Plugin.TryOpenHeaderReader";
 		TemplateIndexFile = TemplateDirectory + "GeoLite2-Country.mmdb";
 		TemplateCacheFile = TemplateDirectory + "GeoLite2-City.mmdb";
 		TemplateSourceFile = TemplateDirectory + "ip-ranges.mmdb";

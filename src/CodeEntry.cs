@@ -1,16 +1,16 @@
 // One network row: mobile country and network code, then circle and operator.
 sealed class CodeEntry
 {
-	public readonly int cpt;
-	public readonly int cpu;
-	public readonly int cpv;
-	public readonly int cpw;
+	public readonly int Mcc;
+	public readonly int Mnc;
+	public readonly int Circle;
+	public readonly int Operator;
 
-	public CodeEntry(int a, int b, int c, int d)
+	public CodeEntry(int mcc, int mnc, int circle, int operatorNumber)
 	{
-		cpt = a;
-		cpu = b;
-		cpv = c;
-		cpw = d;
+		Mcc = mcc;
+		Mnc = mnc;
+		Circle = circle;
+		Operator = operatorNumber;
 	}
 }

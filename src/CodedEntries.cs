@@ -38,7 +38,7 @@ internal sealed class PrefixEntry : CodedText
 
 	private PrefixEntry()
 	{
-		this.cqk = 5;
+		this.Kind = 5;
 	}
 
 	public static bool TryParseEntry(string text, out CodedText entry, bool validate)
@@ -57,8 +57,8 @@ internal sealed class PrefixEntry : CodedText
 		{
 			entry = new PrefixEntry
 			{
-				cql = code,
-				cqm = pair.ToString(),
+				Code = code,
+				Name = pair.ToString(),
 				Entry = pair
 			};
 			return true;
@@ -70,8 +70,8 @@ internal sealed class PrefixEntry : CodedText
 	{
 		return string.Format("unui弱帯", new object[]
 		{
-			this.cql,
-			this.cqm,
+			this.Code,
+			this.Name,
 			this.Entry.Major,
 			this.Entry.Minor
 		});
@@ -85,8 +85,8 @@ internal sealed class PrefixEntry : CodedText
 		});
 		return new PrefixEntry
 		{
-			cql = IntNumberParser.ParseInt(array[0]),
-			cqm = array[1],
+			Code = IntNumberParser.ParseInt(array[0]),
+			Name = array[1],
 			Entry = CodePair.Of(IntNumberParser.ParseInt(array[2]), IntNumberParser.ParseInt(array[3]))
 		};
 	}
@@ -98,7 +98,7 @@ internal sealed class CarrierEntry : CodedText
 
 	private CarrierEntry()
 	{
-		this.cqk = 4;
+		this.Kind = 4;
 	}
 
 	public static bool TryParseProvider(string text, out CodedText entry, bool validate)
@@ -140,8 +140,8 @@ internal sealed class CarrierEntry : CodedText
 		string description = pair.Primary + " " + pair.Secondary + StringDecoder.Decode(-1747118187);
 		entry = new CarrierEntry
 		{
-			cql = num2,
-			cqm = description,
+			Code = num2,
+			Name = description,
 			Provider = pair
 		};
 		return true;
@@ -151,8 +151,8 @@ internal sealed class CarrierEntry : CodedText
 	{
 		return string.Format("unui弱帯", new object[]
 		{
-			this.cql,
-			this.cqm,
+			this.Code,
+			this.Name,
 			this.Provider.Primary,
 			this.Provider.Secondary
 		});
@@ -166,8 +166,8 @@ internal sealed class CarrierEntry : CodedText
 		});
 		return new CarrierEntry
 		{
-			cql = IntNumberParser.ParseInt(array[0]),
-			cqm = array[1],
+			Code = IntNumberParser.ParseInt(array[0]),
+			Name = array[1],
 			Provider = new NamePair(array[2], array[3])
 		};
 	}
@@ -177,7 +177,7 @@ internal sealed class IspEntry : CodedText
 {
 	private IspEntry()
 	{
-		this.cqk = 2;
+		this.Kind = 2;
 	}
 
 	private static readonly IPAddress LookupAddress = new IPAddress(0L);
@@ -200,7 +200,7 @@ internal sealed class IspEntry : CodedText
 			{
 				entry = new IspEntry
 				{
-					cqm = ispRecord.Organization
+					Name = ispRecord.Organization
 				};
 				return true;
 			}
@@ -208,7 +208,7 @@ internal sealed class IspEntry : CodedText
 		ispRecord = IspLocator.PrimaryDatabase.Find<CDRLib.IspRecord>(IspEntry.LookupAddress, (InjectableValues)null);
 		entry = new IspEntry
 		{
-			cqm = ((ispRecord != null) ? ispRecord.Organization : string.Empty)
+			Name = ((ispRecord != null) ? ispRecord.Organization : string.Empty)
 		};
 		return true;
 	}
@@ -256,7 +256,7 @@ internal sealed class IspEntry : CodedText
 
 	public override string Describe()
 	{
-		return string.Format("DIR|{0} {1}", this.cql, this.cqm);
+		return string.Format("DIR|{0} {1}", this.Code, this.Name);
 	}
 
 	public static IspEntry FromString(string text)
@@ -267,8 +267,8 @@ internal sealed class IspEntry : CodedText
 		});
 		return new IspEntry
 		{
-			cql = IntNumberParser.ParseInt(array[0]),
-			cqm = array[1]
+			Code = IntNumberParser.ParseInt(array[0]),
+			Name = array[1]
 		};
 	}
 }

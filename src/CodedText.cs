@@ -12,16 +12,12 @@ abstract class CodedText
 	/// </summary>
 	public const string SEPERATOR = "; ";
 
-	internal int cqk;
-	internal int cql;
-	internal string cqm;
-
-	public int Kind { get { return cqk; } set { cqk = value; } }
-	public int Code { get { return cql; } set { cql = value; } }
-	public string Name { get { return cqm; } set { cqm = value; } }
+	public int Kind { get; set; }
+	public int Code { get; set; }
+	public string Name { get; set; }
 
 	public virtual string Describe()
 	{
-		return cqm;
+		return Name;
 	}
 }

@@ -8,7 +8,7 @@ internal static class ColumnExtensions
 		int i = 0;
 		while (i < count)
 		{
-			ColumnHelpers.dbv(columns[start]);
+			ColumnHelpers.HideColumn(columns[start]);
 			i++;
 			start++;
 		}
@@ -18,7 +18,7 @@ internal static class ColumnExtensions
 	{
 		for (int i = 0; i < indexes.Length; i++)
 		{
-			ColumnHelpers.dbv(columns[indexes[i]]);
+			ColumnHelpers.HideColumn(columns[indexes[i]]);
 		}
 	}
 

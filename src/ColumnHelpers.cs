@@ -56,7 +56,7 @@ internal static class ColumnHelpers
     /// <summary>
     /// Hides the column from bound views without removing it from the table.
     /// </summary>
-    public static void dbv(DataColumn column)
+    public static void HideColumn(DataColumn column)
     {
         column.ColumnMapping = MappingType.Hidden;
     }

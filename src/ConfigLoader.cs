@@ -3,7 +3,7 @@ using SharpConfig;
 
 internal static class ConfigLoader
 {
-	private static readonly dm keyState;
+	private static readonly KeyState keyState;
 
 	static ConfigLoader()
 	{
@@ -13,7 +13,7 @@ internal static class ConfigLoader
 	public static Configuration LoadConfiguration(string path)
 	{
 		string text = File.ReadAllText(path);
-		ConfigLoader.TryProtect(ConfigLoader.keyState.avm(), text, out text);
+		ConfigLoader.TryProtect(ConfigLoader.keyState.GetKey(), text, out text);
 		return Configuration.LoadFromString(text);
 	}
 
@@ -25,11 +25,11 @@ internal static class ConfigLoader
 			input,
 			null
 		};
-		DynamicDispatcher dispatcher = ModuleHost.cqu();
-		Stream stream = ModuleHost.cqs();
+		DynamicDispatcher dispatcher = ModuleHost.GetDispatcher();
+		Stream stream = ModuleHost.GetCodeStream();
 		try
 		{
-			return (bool)dispatcher.bbv(stream, string.Empty, array);
+			return (bool)dispatcher.Invoke(stream, string.Empty, array);
 		}
 		finally
 		{
@@ -45,11 +45,11 @@ internal static class ConfigLoader
 			input,
 			null
 		};
-		DynamicDispatcher dispatcher = ModuleHost.cqu();
-		Stream stream = ModuleHost.cqs();
+		DynamicDispatcher dispatcher = ModuleHost.GetDispatcher();
+		Stream stream = ModuleHost.GetCodeStream();
 		try
 		{
-			return (bool)dispatcher.bbv(stream, string.Empty, array);
+			return (bool)dispatcher.Invoke(stream, string.Empty, array);
 		}
 		finally
 		{
@@ -57,21 +57,21 @@ internal static class ConfigLoader
 		}
 	}
 
-	private static void InitializeKey(ref dm state)
+	private static void InitializeKey(ref KeyState state)
 	{
 		object[] array = new object[]
 		{
 			state
 		};
-		DynamicDispatcher dispatcher = ModuleHost.cqu();
-		Stream stream = ModuleHost.cqs();
+		DynamicDispatcher dispatcher = ModuleHost.GetDispatcher();
+		Stream stream = ModuleHost.GetCodeStream();
 		try
 		{
-			dispatcher.bcm(stream, "'Y:ib^V7C>", array);
+			dispatcher.Invoke(stream, "'Y:ib^V7C>", array);
 		}
 		finally
 		{
-			state = (dm)array[0];
+			state = (KeyState)array[0];
 		}
 	}
 }

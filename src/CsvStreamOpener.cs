@@ -9,7 +9,7 @@ internal static class CsvStreamOpener
     /// <summary>
     /// Returns false, with no reader, when the file has neither known header.
     /// </summary>
-    public static bool dat(string fileName, out StreamReader reader)
+    public static bool TryOpenHeaderReader(string fileName, out StreamReader reader)
     {
         if (HeaderReader.HasValidHeader(fileName)) reader = new HeaderReader(fileName);
         else if (HeaderAwareReader.HasTableHeader(fileName)) reader = new HeaderAwareReader(fileName);
@@ -21,7 +21,7 @@ internal static class CsvStreamOpener
     /// Copies the whole file into memory, sharing it with any program that holds it open for
     /// writing.
     /// </summary>
-    public static void dau(string fileName, out MemoryStream stream)
+    public static void ReadIntoMemory(string fileName, out MemoryStream stream)
     {
         stream = new MemoryStream();
         using (var file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))

@@ -4,12 +4,12 @@ internal sealed class FallbackEntry : CodedText
 {
 	public FallbackEntry()
 	{
-		this.cqk = 9;
+		this.Kind = 9;
 	}
 
 	public override string Describe()
 	{
-		return string.Format("DIR|{0} {1}", this.cql, this.cqm);
+		return string.Format("DIR|{0} {1}", this.Code, this.Name);
 	}
 
 	public static FallbackEntry FromString(string text)
@@ -20,8 +20,8 @@ internal sealed class FallbackEntry : CodedText
 		});
 		return new FallbackEntry
 		{
-			cql = IntNumberParser.ParseInt(array[0]),
-			cqm = array[1]
+			Code = IntNumberParser.ParseInt(array[0]),
+			Name = array[1]
 		};
 	}
 }

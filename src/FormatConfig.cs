@@ -8,19 +8,19 @@ using SharpConfig;
 internal static class FormatConfig
 {
     /// <summary>Default CSV separator candidates.</summary>
-    public static readonly char[] cna = { ',', ';', '\t', '|' };
+    public static readonly char[] DefaultSeparators = { ',', ';', '\t', '|' };
 
     /// <summary>Extensions StripKnownExtension removes, compared case-sensitively.</summary>
-    public static readonly string[] cmy = { ".xlsx", ".xls", ".csv", ".pdf", ".html5", ".html", ".htm", ".xml", ".XLSX", ".XLS", ".CSV", ".PDF", ".HTML5", ".HTML", ".HTM", ".XML" };
+    public static readonly string[] KnownExtensions = { ".xlsx", ".xls", ".csv", ".pdf", ".html5", ".html", ".htm", ".xml", ".XLSX", ".XLS", ".CSV", ".PDF", ".HTML5", ".HTML", ".HTM", ".XML" };
 
     /// <summary>Sheet-name prefix NormalizeSheetName removes.</summary>
-    public const string cmz = "Sheet";
+    public const string SheetPrefix = "Sheet";
 
     /// <summary>
     /// The default separators plus the characters of extra, less those of negative.
     /// </summary>
-    public static char[] cnc(Setting extra, Setting negative)
+    public static char[] CombineSeparators(Setting extra, Setting negative)
     {
-        return cna.Union(extra.StringValue).Except(negative.StringValue).ToArray();
+        return DefaultSeparators.Union(extra.StringValue).Except(negative.StringValue).ToArray();
     }
 }

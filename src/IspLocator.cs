@@ -17,7 +17,7 @@ sealed class IspLocator : CodedText
 
 	private IspLocator()
 	{
-		cqk = 3;
+		Kind = 3;
 	}
 
 	/// <summary>
@@ -35,13 +35,13 @@ sealed class IspLocator : CodedText
 		{
 			record = PrimaryDatabase.Find<CDRLib.IspRecord>(address);
 		}
-		value = new IspLocator { cqm = record != null ? record.Organization : string.Empty };
+		value = new IspLocator { Name = record != null ? record.Organization : string.Empty };
 		return true;
 	}
 
 	public override string ToString()
 	{
-		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, cql, cqm);
+		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, Code, Name);
 	}
 
 	/// <summary>
@@ -50,6 +50,6 @@ sealed class IspLocator : CodedText
 	public static IspLocator Parse(string text)
 	{
 		string[] parts = text.Split('~');
-		return new IspLocator { cql = IntNumberParser.ParseInt(parts[0]), cqm = parts[1] };
+		return new IspLocator { Code = IntNumberParser.ParseInt(parts[0]), Name = parts[1] };
 	}
 }

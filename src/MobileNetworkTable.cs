@@ -251,10 +251,10 @@ internal static class MobileNetworkTable
         };
         // Key is the first field times 1000 plus the second, which keeps it unique as long as the
         // second field stays below 1000; for example (405, 854) gives 405854.
-        EntriesByNetwork = Entries.ToDictionary(entry => entry.cpt * 1000 + entry.cpu);
+        EntriesByNetwork = Entries.ToDictionary(entry => entry.Mcc * 1000 + entry.Mnc);
         // Key is the third field times 100 plus the fourth, unique only while the fourth stays
         // below 100; for example (23, 16) gives 2316.
-        entriesByCode = Entries.ToDictionary(entry => entry.cpv * 100 + entry.cpw);
+        entriesByCode = Entries.ToDictionary(entry => entry.Circle * 100 + entry.Operator);
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ sealed class PhoneNumberEntry : CodedText
 {
     private PhoneNumberEntry()
 	{
-		cqk = 1;
+		Kind = 1;
 	}
 
 	public static bool TryParsePhoneNumber(string number, out CodedText result)
@@ -40,7 +40,7 @@ sealed class PhoneNumberEntry : CodedText
 						location += SEPERATOR;
 					}
 
-					result = new PhoneNumberEntry {cql = code.CountryCode, cqm = location};
+					result = new PhoneNumberEntry {Code = code.CountryCode, Name = location};
 					return true;
 				}
 			}
@@ -52,7 +52,7 @@ sealed class PhoneNumberEntry : CodedText
 
 	public override string ToString()
 	{
-		return string.Format(PHONE_RESULT_STRING, cql, cqm);
+		return string.Format(PHONE_RESULT_STRING, Code, Name);
 	}
 
 	public static PhoneNumberEntry FromString(string data)
@@ -60,6 +60,6 @@ sealed class PhoneNumberEntry : CodedText
 		// Expects "code~text"; input without a tilde throws on expression[1].
 		string[] expression = data.Split('~');
 
-		return new PhoneNumberEntry {cql = IntNumberParser.ParseInt(expression[0]), cqm = expression[1]};
+		return new PhoneNumberEntry {Code = IntNumberParser.ParseInt(expression[0]), Name = expression[1]};
 	}
 }

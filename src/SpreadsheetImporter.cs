@@ -336,13 +336,13 @@ static class SpreadsheetImporter
         {
             if (format == FileFormat.CSV)
             {
-                if (CsvStreamOpener.dat(fileName, out StreamReader csvReader))
+                if (CsvStreamOpener.TryOpenHeaderReader(fileName, out StreamReader csvReader))
                 {
                     workbook = ExcelFile.Load(csvReader, (CsvLoadOptions)options);
                 }
                 else
                 {
-                    CsvStreamOpener.dau(fileName, out MemoryStream csvStream);
+                    CsvStreamOpener.ReadIntoMemory(fileName, out MemoryStream csvStream);
                     workbook = ExcelFile.Load(csvStream, (CsvLoadOptions)options);
                 }
             }
@@ -388,7 +388,7 @@ static class SpreadsheetImporter
     {
         options = new CsvOptions
         {
-            Separators = FormatConfig.cna
+            Separators = FormatConfig.DefaultSeparators
         };
         if (File.Exists(settingsFile))
         {
@@ -402,7 +402,7 @@ static class SpreadsheetImporter
                     // replaced.
                     if (section.Contains("EXTRA") && section.Contains("NEGATIVE"))
                     {
-                        options.Separators = FormatConfig.cnc(section["EXTRA"], section["NEGATIVE"]);
+                        options.Separators = FormatConfig.CombineSeparators(section["EXTRA"], section["NEGATIVE"]);
                     }
                     if (section.Contains("ALLOW_NEWLINE"))
                     {
@@ -578,11 +578,11 @@ static class SpreadsheetImporter
     /// </summary>
     public static string StripKnownExtension(string name)
     {
-        for (var index = 0; index < FormatConfig.cmy.Length; index++)
+        for (var index = 0; index < FormatConfig.KnownExtensions.Length; index++)
         {
-            if (name.EndsWith(FormatConfig.cmy[index], StringComparison.Ordinal))
+            if (name.EndsWith(FormatConfig.KnownExtensions[index], StringComparison.Ordinal))
             {
-                return name.Substring(0, name.Length - FormatConfig.cmy[index].Length);
+                return name.Substring(0, name.Length - FormatConfig.KnownExtensions[index].Length);
             }
         }
         return name;
@@ -590,9 +590,9 @@ static class SpreadsheetImporter
 
     public static string NormalizeSheetName(string name)
     {
-        if (name.StartsWith(FormatConfig.cmz, StringComparison.Ordinal))
+        if (name.StartsWith(FormatConfig.SheetPrefix, StringComparison.Ordinal))
         {
-            return name.Substring(FormatConfig.cmz.Length);
+            return name.Substring(FormatConfig.SheetPrefix.Length);
         }
         // A five-character name is padded with a leading zero to six.
         return name.Length == 5 ? "0" + name : name;

@@ -3,12 +3,12 @@ sealed class TaggedEntry : CodedText
 {
 	public TaggedEntry()
 	{
-		cqk = 7;
+		Kind = 7;
 	}
 
 	public override string ToString()
 	{
-		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, cql, cqm);
+		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, Code, Name);
 	}
 
 	/// <summary>
@@ -17,6 +17,6 @@ sealed class TaggedEntry : CodedText
 	public static TaggedEntry Parse(string text)
 	{
 		string[] parts = text.Split('~');
-		return new TaggedEntry { cql = IntNumberParser.ParseInt(parts[0]), cqm = parts[1] };
+		return new TaggedEntry { Code = IntNumberParser.ParseInt(parts[0]), Name = parts[1] };
 	}
 }

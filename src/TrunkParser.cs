@@ -23,14 +23,14 @@ sealed class TrunkParser : CodedText
 
 	private TrunkParser()
 	{
-		cqk = 8;
+		Kind = 8;
 	}
 
 	/// <summary>
 	/// Claims the number when its first 2 to 5 digits are a listed series; the shortest listed
 	/// prefix wins.
 	/// </summary>
-	public static bool crr(string text, out CodedText value, bool validate)
+	public static bool TryParse(string text, out CodedText value, bool validate)
 	{
 		value = null;
 		if (validate && (text == null || text.Length != 10 || !text.All(CharClassifier.IsDigit)))
@@ -42,7 +42,7 @@ sealed class TrunkParser : CodedText
 			int code = IntNumberParser.ParseInt(text, 0, length);
 			if (series.TryGetValue(code, out string name))
 			{
-				value = new TrunkParser { cql = code, cqm = name };
+				value = new TrunkParser { Code = code, Name = name };
 				return true;
 			}
 		}
@@ -51,15 +51,15 @@ sealed class TrunkParser : CodedText
 
 	public override string ToString()
 	{
-		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, cql, cqm);
+		return string.Format(LOCATION_AREA_CODE_RESULT_STRING, Code, Name);
 	}
 
 	/// <summary>
 	/// Expects "code~text"; input without a tilde throws.
 	/// </summary>
-	public static TrunkParser crs(string text)
+	public static TrunkParser Parse(string text)
 	{
 		string[] parts = text.Split('~');
-		return new TrunkParser { cql = IntNumberParser.ParseInt(parts[0]), cqm = parts[1] };
+		return new TrunkParser { Code = IntNumberParser.ParseInt(parts[0]), Name = parts[1] };
 	}
 }

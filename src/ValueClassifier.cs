@@ -42,7 +42,7 @@ internal static class ValueClassifier
             case 3: return IspLocator.Parse(text);
             case 6: return CodeLocator.Deserialize(text);
             case 7: return TaggedEntry.Parse(text);
-            case 8: return TrunkParser.crs(text);
+            case 8: return TrunkParser.Parse(text);
             case 9: return FallbackEntry.FromString(text);
             case 10: return GridReference.Deserialize(text);
             case 0: return CodedLabel.FromString(text);
@@ -254,13 +254,13 @@ internal static class ValueClassifier
             {
                 if (length <= 6)
                 {
-                    value = new TaggedEntry { cqm = CodeNameLookup.CodeNames.TryGetValue(IntNumberParser.ParseInt(text), out string name) ? name : string.Empty };
+                    value = new TaggedEntry { Name = CodeNameLookup.CodeNames.TryGetValue(IntNumberParser.ParseInt(text), out string name) ? name : string.Empty };
                     return true;
                 }
                 // Matches lengths of at least 8 starting "1800", or at least 11 starting "1860".
                 if (text[1] == '8' && (length >= 8 && text[2] == '0' && text[3] == '0' || length >= 11 && text[2] == '6' && text[3] == '0'))
                 {
-                    value = new FallbackEntry { cqm = string.Empty };
+                    value = new FallbackEntry { Name = string.Empty };
                     return true;
                 }
             }
@@ -272,7 +272,7 @@ internal static class ValueClassifier
                 }
                 if (length <= 10)
                 {
-                    value = new TaggedEntry { cqm = string.Empty };
+                    value = new TaggedEntry { Name = string.Empty };
                     return true;
                 }
                 if (length == 13 && GridReference.TryParse(text, out value))
@@ -290,7 +290,7 @@ internal static class ValueClassifier
                 {
                     return true;
                 }
-                if (TrunkParser.crr(text, out value, false))
+                if (TrunkParser.TryParse(text, out value, false))
                 {
                     return true;
                 }

@@ -4,24 +4,20 @@ using System.IO;
 
 public static class ModuleHost
 {
-    public static DynamicDispatcher cqu() => new DynamicDispatcher();
-    public static DynamicDispatcher GetDispatcher() => cqu();
+    public static DynamicDispatcher GetDispatcher() => new DynamicDispatcher();
     /// <summary>The code stream of the hidden routines: empty, since they are not in this source.</summary>
-    public static Stream cqs() => new MemoryStream(new byte[0], false);
-    public static Stream GetCodeStream() => cqs();
+    public static Stream GetCodeStream() => new MemoryStream(new byte[0], false);
 }
 
 public sealed class DynamicDispatcher
 {
     private static NotSupportedException Hidden() => new NotSupportedException("The protected routine is not in this source and cannot run.");
 
-    public object bbv(Stream code, string id, object[] args) => throw Hidden();
-    public object bcm(Stream code, string id, object[] args) => throw Hidden();
     public object Invoke(Stream code, string id, object[] args) => throw Hidden();
 }
 
 /// <summary>Key state that a hidden routine fills in; nothing here can fill it.</summary>
-public sealed class dm
+public sealed class KeyState
 {
-    public string avm() => throw new NotSupportedException("The protected key is not in this source.");
+    public string GetKey() => throw new NotSupportedException("The protected key is not in this source.");
 }

@@ -116,14 +116,14 @@ public class ClassifyTests
 	public void NetworkLookupsAndPairTextAgree()
 	{
 		Assert.True(MobileNetworkTable.TryGetEntry(404, 10, out CodeEntry delhi));
-		Assert.Equal("DelhixAirtel", CodePair.Of(delhi.cpv, delhi.cpw).ToString());
+		Assert.Equal("DelhixAirtel", CodePair.Of(delhi.Circle, delhi.Operator).ToString());
 		foreach (CodeEntry entry in MobileNetworkTable.Entries)
 		{
-			Assert.True(MobileNetworkTable.TryGetEntry(entry.cpt, entry.cpu, out CodeEntry byNetwork));
-			Assert.True(MobileNetworkTable.TryGetEntryByCode(entry.cpv, entry.cpw, out CodeEntry byCode));
+			Assert.True(MobileNetworkTable.TryGetEntry(entry.Mcc, entry.Mnc, out CodeEntry byNetwork));
+			Assert.True(MobileNetworkTable.TryGetEntryByCode(entry.Circle, entry.Operator, out CodeEntry byCode));
 			Assert.Same(entry, byNetwork);
 			Assert.Same(entry, byCode);
-			string text = CodePair.Of(entry.cpv, entry.cpw).ToString();
+			string text = CodePair.Of(entry.Circle, entry.Operator).ToString();
 			Assert.False(text.StartsWith("x") || text.EndsWith("x"), text);
 		}
 	}

@@ -146,18 +146,18 @@ public class OwnGapsTests
     {
         string file = Path.GetTempFileName();
         File.WriteAllText(file, "\n" + new string('~', 17) + "\na,b\n");
-        Assert.True(CsvStreamOpener.dat(file, out StreamReader reader));
+        Assert.True(CsvStreamOpener.TryOpenHeaderReader(file, out StreamReader reader));
         Assert.IsType<HeaderReader>(reader);
         reader.Dispose();
         File.WriteAllText(file, "a,b\n\n1,2\n");
-        Assert.True(CsvStreamOpener.dat(file, out reader));
+        Assert.True(CsvStreamOpener.TryOpenHeaderReader(file, out reader));
         Assert.IsType<HeaderAwareReader>(reader);
         reader.Dispose();
         File.WriteAllText(file, "a,b\n1,2\n3,4\n");
-        Assert.False(CsvStreamOpener.dat(file, out reader));
+        Assert.False(CsvStreamOpener.TryOpenHeaderReader(file, out reader));
         using (var writer = new FileStream(file, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
         {
-            CsvStreamOpener.dau(file, out MemoryStream memory);
+            CsvStreamOpener.ReadIntoMemory(file, out MemoryStream memory);
             Assert.Equal("a,b\n1,2\n3,4\n", new StreamReader(memory).ReadToEnd());
         }
         File.Delete(file);
