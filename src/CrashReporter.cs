@@ -27,7 +27,7 @@ static class CrashReporter
     private static void Report(System.Exception exception)
     {
         string logFileName = "Error.txt";
-        string logPath = AppPaths.TemplateDirectory + AppUi.GetTitle() + logFileName;
+        string logPath = AppPaths.GeoLite2Directory + AppUi.GetTitle() + logFileName;
         string separator = "\r\r";
         System.IO.File.WriteAllText(logPath, exception.Message + separator + exception.StackTrace);
         string errorPrefix = "ERROR:\r\r";

@@ -3,16 +3,16 @@ using SharpConfig;
 
 internal static class DataPathResolver
 {
-	public static string DataDirectory = string.Concat(AppPaths.TemplateDirectory, "FileBrowserSetting.cfg");
+	public static string FileBrowserSettingFile = string.Concat(AppPaths.GeoLite2Directory, "FileBrowserSetting.cfg");
 
 	public static string ResolveDataDirectory()
 	{
 		string text = string.Empty;
-		if (File.Exists(DataPathResolver.DataDirectory))
+		if (File.Exists(DataPathResolver.FileBrowserSettingFile))
 		{
 			try
 			{
-				text = Configuration.LoadFromFile(DataPathResolver.DataDirectory)["MainSelect"]["FilterPath"].StringValue;
+				text = Configuration.LoadFromFile(DataPathResolver.FileBrowserSettingFile)["MainSelect"]["FilterPath"].StringValue;
 			}
 			catch
 			{
@@ -20,7 +20,7 @@ internal static class DataPathResolver
 		}
 		if (!Directory.Exists(text))
 		{
-			return AppPaths.ExportDirectory;
+			return AppPaths.PhoneNumbersDirectory;
 		}
 		return text;
 	}

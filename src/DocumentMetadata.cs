@@ -6,19 +6,16 @@ internal static class DocumentMetadata
     private static string appName = string.Empty;
     private static string version = string.Empty;
 
-    public static string GetDocumentTitle() => appName;
+    public static string GetApplicationName() => appName;
 
-    public static void SetDocumentTitle(string name) => appName = name;
+    public static void SetApplicationName(string name) => appName = name;
 
-    /// <summary>
-    /// Despite the name, returns the stored version string.
-    /// </summary>
-    public static string GetDocumentAuthor() => version;
+    public static string GetVersion() => version;
 
     /// <summary>
     /// Stores the version, which later feeds the Comments and Revision properties.
     /// </summary>
-    public static void SetDocumentAuthor(string version) => DocumentMetadata.version = version;
+    public static void SetVersion(string version) => DocumentMetadata.version = version;
 
     /// <summary>
     /// Both stored values start empty, so calling this before the setters writes empty properties.
@@ -26,11 +23,11 @@ internal static class DocumentMetadata
     public static void ApplyDocumentProperties(GemBox.Spreadsheet.ExcelFile workbook)
     {
         var documentProps = workbook.DocumentProperties.BuiltIn;
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Application] = GetDocumentTitle();
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Application] = GetApplicationName();
         documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Author] = StringDecoder.Decode(-1747114734);
         documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.LastModifiedBy] = StringDecoder.Decode(-1747114734);
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Comments] = StringDecoder.Decode(-1747114696) + GetDocumentAuthor();
-        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Revision] = GetDocumentAuthor();
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Comments] = StringDecoder.Decode(-1747114696) + GetVersion();
+        documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Revision] = GetVersion();
         documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Keywords] = StringDecoder.Decode(-1747112703);
         documentProps[GemBox.Spreadsheet.BuiltInDocumentProperties.Category] = StringDecoder.Decode(-1747114681);
     }

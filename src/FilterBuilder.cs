@@ -8,7 +8,7 @@ static class FilterBuilder
 	/// 23:59:59, added to a date-only value to make an inclusive end of day; times in the final
 	/// second are excluded.
 	/// </summary>
-	static TimeSpan endOfDay = new TimeSpan(0x17, 0x3b, 0x3b);
+	static TimeSpan endOfDay = new TimeSpan(23, 59, 59);
 
 	public static string BuildExpression(List<FilterSource> context)
 	{
@@ -38,10 +38,10 @@ static class FilterBuilder
 	/// <summary>
 	/// Both outputs always come back as named filters, with no descriptor unless a case sets one.
 	/// </summary>
-	public static void SplitDateFilters(DateTime? fromDate, DateTime? toDate, DateTime? fromTime, DateTime? toTime, bool reverseTime, bool isReversed, bool reverseTime2, out FilterSource lac, out FilterSource phone)
+	public static void SplitDateFilters(DateTime? fromDate, DateTime? toDate, DateTime? fromTime, DateTime? toTime, bool combineDateAndTime, bool negateDateRange, bool negateTimeRange, out FilterSource dateFilter, out FilterSource timeFilter)
 	{
-		lac = new NamedFilter("Time");
-		phone = new NamedFilter("Number");
+		dateFilter = new NamedFilter("Time");
+		timeFilter = new NamedFilter("Number");
 		DateFilterFlags flags = 0;
 		if(fromDate.HasValue)
 		{
@@ -69,78 +69,78 @@ static class FilterBuilder
 		switch(flags)
 		{
 			case DateFilterFlags.FromDate:
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
 				break;
 			case DateFilterFlags.ToDate:
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
 				break;
 			case DateFilterFlags.FromDate | DateFilterFlags.ToDate:
-				lac = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), isReversed));
+				dateFilter = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), negateDateRange));
 				break;
 			case DateFilterFlags.FromTime:
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
 				break;
 			case DateFilterFlags.FromDate | DateFilterFlags.FromTime:
-				// reverseTime folds the start time into the date filter instead of filtering the
+				// combineDateAndTime folds the start time into the date filter instead of filtering the
 				// Number field separately.
-				if(reverseTime)
+				if(combineDateAndTime)
 				{
-					lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value.Add(fromTime.Value.TimeOfDay)));
+					dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value.Add(fromTime.Value.TimeOfDay)));
 					break;
 				}
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
 				break;
 			case DateFilterFlags.ToDate | DateFilterFlags.FromTime:
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
 				break;
 			case DateFilterFlags.FromDate | DateFilterFlags.ToDate | DateFilterFlags.FromTime:
-				lac = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), isReversed));
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
+				dateFilter = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), negateDateRange));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsGreaterThanOrEqualTo, fromTime.Value));
 				break;
 			case DateFilterFlags.ToTime:
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
 				break;
 			case DateFilterFlags.FromDate | DateFilterFlags.ToTime:
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
 				break;
 			case DateFilterFlags.ToDate | DateFilterFlags.ToTime:
-				if(reverseTime)
+				if(combineDateAndTime)
 				{
-					lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(toTime.Value.TimeOfDay)));
+					dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(toTime.Value.TimeOfDay)));
 					break;
 				}
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
 				break;
 			case DateFilterFlags.FromDate | DateFilterFlags.ToDate | DateFilterFlags.ToTime:
-				lac = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), isReversed));
-				phone = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
+				dateFilter = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), negateDateRange));
+				timeFilter = new NamedFilter("Number", new FilterDescriptor("Number", FilterOperator.IsLessThanOrEqualTo, toTime.Value));
 				break;
 			case DateFilterFlags.FromTime | DateFilterFlags.ToTime:
-				// reverseTime2 negates the range, keeping rows outside fromTime to toTime.
-				phone = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, reverseTime2));
+				// negateTimeRange negates the range, keeping rows outside fromTime to toTime.
+				timeFilter = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, negateTimeRange));
 				break;
 			case DateFilterFlags.FromDate | DateFilterFlags.FromTime | DateFilterFlags.ToTime:
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
-				phone = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, reverseTime2));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsGreaterThanOrEqualTo, fromDate.Value));
+				timeFilter = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, negateTimeRange));
 				break;
 			case DateFilterFlags.ToDate | DateFilterFlags.FromTime | DateFilterFlags.ToTime:
-				lac = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
-				phone = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, reverseTime2));
+				dateFilter = new NamedFilter("Time", new FilterDescriptor("Time", FilterOperator.IsLessThanOrEqualTo, toDate.Value.Add(endOfDay)));
+				timeFilter = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, negateTimeRange));
 				break;
 			case DateFilterFlags.FromDate | DateFilterFlags.ToDate | DateFilterFlags.FromTime | DateFilterFlags.ToTime:
-				if(reverseTime)
+				if(combineDateAndTime)
 				{
-					// With reverseTime both times join their dates, giving one continuous span,
+					// With combineDateAndTime both times join their dates, giving one continuous span,
 					// e.g. 1 May 22:00 to 3 May 06:00.
-					lac = new NamedFilter("Time", CreateRange("Time", fromDate.Value.Add(fromTime.Value.TimeOfDay), toDate.Value.Add(toTime.Value.TimeOfDay), isReversed));
+					dateFilter = new NamedFilter("Time", CreateRange("Time", fromDate.Value.Add(fromTime.Value.TimeOfDay), toDate.Value.Add(toTime.Value.TimeOfDay), negateDateRange));
 					break;
 				}
-				lac = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), isReversed));
-				phone = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, reverseTime2));
+				dateFilter = new NamedFilter("Time", CreateRange("Time", fromDate.Value, toDate.Value.Add(endOfDay), negateDateRange));
+				timeFilter = new NamedFilter("Number", CreateRange("Number", fromTime.Value, toTime.Value, negateTimeRange));
 				break;
 			// Only the empty-flags case remains here, leaving both filters without a descriptor.
 			default:

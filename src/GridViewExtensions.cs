@@ -8,29 +8,28 @@ using Telerik.WinControls.UI;
 
 internal static class GridViewExtensions
 {
-   private static RadTreeViewElement _threeElement;
+   private static RadTreeViewElement _treeElement;
     /// <summary>
-    /// Copies each ViewOptions flag to a grid property by position, not by matching name, so the
-    /// pairs must stay in this order.
+    /// Copies each ViewOptions flag to the grid property of the same name.
     /// </summary>
     public static void ApplyGridOptions(this RadGridView grid, ViewOptions gridViewProperties)
     {
-        grid.AllowAddNewRow = gridViewProperties.ShowHeader;
-        grid.AllowCellContextMenu = gridViewProperties.AllowEdit;
-        grid.AllowColumnHeaderContextMenu = gridViewProperties.AllowResize;
-        grid.AllowColumnChooser = gridViewProperties.ShowGroups;
-        grid.AllowColumnReorder = gridViewProperties.AllowSort;
-        grid.AllowRowResize = gridViewProperties.AllowFilter;
-        grid.EnableAlternatingRowColor = gridViewProperties.AllowMove;
-        grid.EnableFiltering = gridViewProperties.AllowDelete;
-        grid.EnableGrouping = gridViewProperties.IsReadOnly;
-        grid.EnableSorting = gridViewProperties.ShowRowNumbers;
-        grid.MultiSelect = gridViewProperties.AllowCopy;
-        grid.ReadOnly = gridViewProperties.AllowPaste;
+        grid.AllowAddNewRow = gridViewProperties.AllowAddNewRow;
+        grid.AllowCellContextMenu = gridViewProperties.AllowCellContextMenu;
+        grid.AllowColumnHeaderContextMenu = gridViewProperties.AllowColumnHeaderContextMenu;
+        grid.AllowColumnChooser = gridViewProperties.AllowColumnChooser;
+        grid.AllowColumnReorder = gridViewProperties.AllowColumnReorder;
+        grid.AllowRowResize = gridViewProperties.AllowRowResize;
+        grid.EnableAlternatingRowColor = gridViewProperties.EnableAlternatingRowColor;
+        grid.EnableFiltering = gridViewProperties.EnableFiltering;
+        grid.EnableGrouping = gridViewProperties.EnableGrouping;
+        grid.EnableSorting = gridViewProperties.EnableSorting;
+        grid.MultiSelect = gridViewProperties.MultiSelect;
+        grid.ReadOnly = gridViewProperties.ReadOnly;
         grid.SelectionMode = gridViewProperties.SelectionMode;
-        grid.ShowFilteringRow = gridViewProperties.IsModified;
-        grid.ShowHeaderCellButtons = gridViewProperties.AutoSize;
-        grid.ShowRowHeaderColumn = gridViewProperties.IsVisible;
+        grid.ShowFilteringRow = gridViewProperties.ShowFilteringRow;
+        grid.ShowHeaderCellButtons = gridViewProperties.ShowHeaderCellButtons;
+        grid.ShowRowHeaderColumn = gridViewProperties.ShowRowHeaderColumn;
         // Attaches the handler again on every call, so repeated calls stack handlers.
         grid.FilterPopupInitialized += new FilterPopupInitializedEventHandler(onSetRadListFilterPopup);
     }
@@ -45,7 +44,7 @@ internal static class GridViewExtensions
         {
             filterPopup.MenuTreeElement.EnableBlanks = false;
             // Shared across all grids, so a copy always reads the most recently opened popup.
-            _threeElement = filterPopup.MenuTreeElement.TreeView.TreeViewElement;
+            _treeElement = filterPopup.MenuTreeElement.TreeView.TreeViewElement;
             RadMenuItem copyMenuItem = new RadMenuItem
             {
                 StretchVertically = false,
@@ -61,7 +60,7 @@ internal static class GridViewExtensions
     {
         var stringBuilder = new System.Text.StringBuilder();
         // Reads only the children of the last root node.
-        foreach (RadTreeNode child in _threeElement.Nodes.Last().Nodes)
+        foreach (RadTreeNode child in _treeElement.Nodes.Last().Nodes)
         {
             if (child.Checked && child.Text != "(Blanks)") stringBuilder.Append(child.Text + Environment.NewLine);
         }

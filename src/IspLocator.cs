@@ -8,12 +8,12 @@ sealed class IspLocator : CodedText
 	/// <summary>
 	/// The shipped ranges; opening throws when the file is missing.
 	/// </summary>
-	public static readonly Reader PrimaryDatabase = new Reader(AppPaths.TemplateSourceFile, FileAccessMode.MemoryMapped);
+	public static readonly Reader PrimaryDatabase = new Reader(AppPaths.IpRangesFile, FileAccessMode.MemoryMapped);
 
 	/// <summary>
 	/// Asked first when present; null when its file is missing.
 	/// </summary>
-	public static readonly Reader FallbackDatabase = System.IO.File.Exists(AppPaths.TemplateCacheFile) ? new Reader(AppPaths.TemplateCacheFile, FileAccessMode.MemoryMapped) : null;
+	public static readonly Reader FallbackDatabase = System.IO.File.Exists(AppPaths.GeoLite2CityFile) ? new Reader(AppPaths.GeoLite2CityFile, FileAccessMode.MemoryMapped) : null;
 
 	private IspLocator()
 	{

@@ -11,7 +11,7 @@ static class MobileSeries
 
 	static MobileSeries()
 	{
-		SqliteHelper.QueryFile(AppPaths.DataExportFile, "SELECT series, circle, operator FROM MobileSeries;", table =>
+		SqliteHelper.QueryFile(AppPaths.AdministrativeDataFile, "SELECT series, circle, operator FROM MobileSeries;", table =>
 		{
 			foreach (DataRow row in table.Rows)
 			{

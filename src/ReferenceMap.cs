@@ -11,7 +11,7 @@ static class ReferenceMap
 
 	static ReferenceMap()
 	{
-		SqliteHelper.QueryFile(AppPaths.DataExportFile, "SELECT code, name FROM SenderId;", table =>
+		SqliteHelper.QueryFile(AppPaths.AdministrativeDataFile, "SELECT code, name FROM SenderId;", table =>
 		{
 			foreach (DataRow row in table.Rows)
 			{

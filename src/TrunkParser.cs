@@ -12,7 +12,7 @@ sealed class TrunkParser : CodedText
 
 	static TrunkParser()
 	{
-		SqliteHelper.QueryFile(AppPaths.DataExportFile, "SELECT prefix, name FROM TrunkSeries;", table =>
+		SqliteHelper.QueryFile(AppPaths.AdministrativeDataFile, "SELECT prefix, name FROM TrunkSeries;", table =>
 		{
 			foreach (DataRow row in table.Rows)
 			{

@@ -2,25 +2,25 @@ using Telerik.WinControls.UI;
 
 sealed class ViewOptions
 {
-	public bool ShowHeader;
-	public bool ShowGroups;
-	public bool AllowSort;
-	public bool AllowFilter;
-	public bool IsReadOnly;
-	public bool IsModified;
-	public bool IsVisible;
+	public bool AllowAddNewRow;
+	public bool AllowColumnChooser;
+	public bool AllowColumnReorder;
+	public bool AllowRowResize;
+	public bool EnableGrouping;
+	public bool ShowFilteringRow;
+	public bool ShowRowHeaderColumn;
 	/// <summary>
 	/// Fields not set here default to false.
 	/// </summary>
-	public bool AllowEdit = true;
-	public bool AllowResize = true;
-	public bool AllowMove = true;
-	public bool AllowDelete = true;
-	public bool ShowRowNumbers = true;
-	public bool AllowCopy = true;
-	public bool AllowPaste = true;
+	public bool AllowCellContextMenu = true;
+	public bool AllowColumnHeaderContextMenu = true;
+	public bool EnableAlternatingRowColor = true;
+	public bool EnableFiltering = true;
+	public bool EnableSorting = true;
+	public bool MultiSelect = true;
+	public bool ReadOnly = true;
 	public GridViewSelectionMode SelectionMode = GridViewSelectionMode.CellSelect;
-	public bool AutoSize = true;
+	public bool ShowHeaderCellButtons = true;
 
 	public ViewOptions()
 	{

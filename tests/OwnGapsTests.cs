@@ -21,15 +21,15 @@ public class OwnGapsTests
         return string.Join(" ", view.Cast<DataRowView>().Select(row => row[0] is DateTime d ? d.ToString("d.HH") : row[0]));
     }
 
-    static string Split(DateTime? fromDate, DateTime? toDate, DateTime? fromTime, DateTime? toTime, bool reverseTime, bool reverseTime2)
+    static string Split(DateTime? fromDate, DateTime? toDate, DateTime? fromTime, DateTime? toTime, bool combineDateAndTime, bool negateTimeRange)
     {
         var table = new DataTable();
         table.Columns.Add("Time", typeof(DateTime));
         table.Columns.Add("Number", typeof(DateTime));
         foreach (var hours in new[] { 22.5, 27, 36, 53, 55 })
             table.Rows.Add(May1.AddHours(hours), At(0, (int)(hours * 60) % 1440));
-        FilterBuilder.SplitDateFilters(fromDate, toDate, fromTime, toTime, reverseTime, false, reverseTime2, out FilterSource lac, out FilterSource phone);
-        return Keep(table.DefaultView, lac, phone);
+        FilterBuilder.SplitDateFilters(fromDate, toDate, fromTime, toTime, combineDateAndTime, false, negateTimeRange, out FilterSource dateFilter, out FilterSource timeFilter);
+        return Keep(table.DefaultView, dateFilter, timeFilter);
     }
 
     [Fact]

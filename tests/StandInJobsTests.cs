@@ -37,9 +37,9 @@ public class StandInJobsTests
     public void BrowseDialogOkWritesTheFolderThatDataPathResolverReadsBack()
     {
         var folder = TempFolder();
-        Directory.CreateDirectory(Path.GetDirectoryName(DataPathResolver.DataDirectory.Replace('\\', '/')));
-        File.WriteAllText(DataPathResolver.DataDirectory, "[Other]\r\nkey = {a, b}\r\n");
-        var rule = new ValueRule("Filter") { Prefix = "MainSelect", Suffix = "FilterPath", Placeholder = DataPathResolver.DataDirectory };
+        Directory.CreateDirectory(Path.GetDirectoryName(DataPathResolver.FileBrowserSettingFile.Replace('\\', '/')));
+        File.WriteAllText(DataPathResolver.FileBrowserSettingFile, "[Other]\r\nkey = {a, b}\r\n");
+        var rule = new ValueRule("Filter") { Prefix = "MainSelect", Suffix = "FilterPath", Placeholder = DataPathResolver.FileBrowserSettingFile };
         using (var dialog = new BrowseDialog(rule))
         {
             ((Control)Field(dialog, "pathTextBox")).Text = folder;
@@ -47,10 +47,10 @@ public class StandInJobsTests
         }
         Assert.Equal(folder, rule.DefaultValue);
         Assert.Equal(folder, DataPathResolver.ResolveDataDirectory());
-        Assert.Contains("key = {a, b}", File.ReadAllText(DataPathResolver.DataDirectory));
+        Assert.Contains("key = {a, b}", File.ReadAllText(DataPathResolver.FileBrowserSettingFile));
         Directory.Delete(folder);
-        Assert.Equal(AppPaths.ExportDirectory, DataPathResolver.ResolveDataDirectory());
-        File.Delete(DataPathResolver.DataDirectory);
+        Assert.Equal(AppPaths.PhoneNumbersDirectory, DataPathResolver.ResolveDataDirectory());
+        File.Delete(DataPathResolver.FileBrowserSettingFile);
     }
 
     [Fact]
