@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using DR=System.Windows.Forms.DialogResult;
 using static StringDecoder;
 
 /// <summary>
@@ -42,7 +41,7 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
             dialog.ShowNewFolderButton = rule.IsRequired;
             switch (dialog.ShowDialog())
             {
-                case DR.OK:
+                case DialogResult.OK:
                     selectedPath = dialog.SelectedPath;
                     break;
                 default: return;
@@ -90,7 +89,7 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
         // Updated even when the file write failed, so the running session uses the new folder
         // regardless.
         rule.DefaultValue = pathTextBox.Text;
-        DialogResult = DR.OK;
+        DialogResult = DialogResult.OK;
     }
 
     private void CancelButton_Click(object sender, EventArgs e)
@@ -164,36 +163,7 @@ internal sealed class BrowseDialog : Telerik.WinControls.UI.RadForm
         this.browseButton.Size = new System.Drawing.Size(54, 24);
         this.browseButton.TabIndex = 0;
         this.browseButton.Text = Decode(-1747119635);
-        this.browseButton.Click += (object sender, EventArgs e) =>
-        {
-            string selectedPath;
-            using (var dialog = new FolderBrowserDialog())
-            {
-                dialog.SelectedPath = Directory.Exists(pathTextBox.Text) ? pathTextBox.Text : AppPaths.BaseDirectory;
-                dialog.ShowNewFolderButton = rule.IsRequired;
-                switch (dialog.ShowDialog())
-                {
-                    case DR.OK:
-                        selectedPath = dialog.SelectedPath;
-                        break;
-                    default: return;
-                }
-            }
-            pathTextBox.Text = selectedPath;
-            if (StringExtensions.EqualsIgnoreCase(selectedPath, rule.DefaultValue))
-            {
-                okButton.Enabled = false;
-                return;
-            }
-            var validator = rule.Validator;
-            if (validator == null || validator(selectedPath))
-            {
-                okButton.Enabled = true;
-                return;
-            }
-            AppUi.ShowError(Decode(-1747120018) + rule.Name + Decode(-1747119737));
-            okButton.Enabled = false;
-        };
+        this.browseButton.Click += new System.EventHandler(this.BrowseButton_Click);
         // 
         // BrowseDialog
         // 

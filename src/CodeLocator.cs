@@ -131,8 +131,7 @@ sealed class CodeLocator : CodedText
 
     public override string ToString()
     {
-        string lineFormat = "{0}~{1}";
-        return System.String.Format(lineFormat, this.Code, this.Name);
+        return System.String.Format("{0}~{1}", this.Code, this.Name);
     }
 
     public static CodeLocator Deserialize(string line)

@@ -46,7 +46,7 @@ internal sealed class PrefixEntry : CodedText
 		entry = null;
 		if (validate)
 		{
-			if (text == null || text.Length != 10 || !text.All(new Func<char, bool>(CharClassifier.IsDigit)))
+			if (text == null || text.Length != 10 || !text.All(CharClassifier.IsDigit))
 			{
 				return false;
 			}
@@ -106,30 +106,30 @@ internal sealed class CarrierEntry : CodedText
 		entry = null;
 		if (validate)
 		{
-			if (text == null || text.Length != 10 || !text.All(new Func<char, bool>(CharClassifier.IsDigit)))
+			if (text == null || text.Length != 10 || !text.All(CharClassifier.IsDigit))
 			{
 				return false;
 			}
 		}
-		int num = 2;
-		int num2 = IntNumberParser.ParseInt(text, 0, 2);
+		int codeLength = 2;
+		int code = IntNumberParser.ParseInt(text, 0, 2);
 		NamePair pair;
-		if (!ItemRegistry.ItemsById.TryGetValue(num2, out pair))
+		if (!ItemRegistry.ItemsById.TryGetValue(code, out pair))
 		{
-			num = 3;
-			num2 = IntNumberParser.ParseInt(text, 0, 3);
-			if (!ItemRegistry.ItemsById.TryGetValue(num2, out pair))
+			codeLength = 3;
+			code = IntNumberParser.ParseInt(text, 0, 3);
+			if (!ItemRegistry.ItemsById.TryGetValue(code, out pair))
 			{
-				num = 4;
-				num2 = IntNumberParser.ParseInt(text, 0, 4);
-				if (!ItemRegistry.ItemsById.TryGetValue(num2, out pair))
+				codeLength = 4;
+				code = IntNumberParser.ParseInt(text, 0, 4);
+				if (!ItemRegistry.ItemsById.TryGetValue(code, out pair))
 				{
 					return false;
 				}
 			}
 		}
-		int num3 = text[num] - 48;
-		if (num3 < 2 || num3 > 7)
+		int digit = text[codeLength] - '0';
+		if (digit < 2 || digit > 7)
 		{
 			return false;
 		}
@@ -140,7 +140,7 @@ internal sealed class CarrierEntry : CodedText
 		string description = pair.Primary + " " + pair.Secondary + StringDecoder.Decode(-1747118187);
 		entry = new CarrierEntry
 		{
-			Code = num2,
+			Code = code,
 			Name = description,
 			Provider = pair
 		};
@@ -190,13 +190,12 @@ internal sealed class IspEntry : CodedText
 			entry = null;
 			return false;
 		}
-		IspEntry.LookupAddress.Address = (long)address;
+		IspEntry.LookupAddress.Address = address;
 		CDRLib.IspRecord ispRecord;
 		if (IspLocator.FallbackDatabase != null)
 		{
-			CDRLib.IspRecord ispRecord2 = IspLocator.FallbackDatabase.Find<CDRLib.IspRecord>(IspEntry.LookupAddress, (InjectableValues)null);
-			ispRecord = ispRecord2;
-			if (ispRecord2 != null && ispRecord.Organization != string.Empty)
+			ispRecord = IspLocator.FallbackDatabase.Find<CDRLib.IspRecord>(IspEntry.LookupAddress, (InjectableValues)null);
+			if (ispRecord != null && ispRecord.Organization != string.Empty)
 			{
 				entry = new IspEntry
 				{

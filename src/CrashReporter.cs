@@ -26,12 +26,9 @@ static class CrashReporter
     /// </summary>
     private static void Report(System.Exception exception)
     {
-        string logFileName = "Error.txt";
-        string logPath = AppPaths.GeoLite2Directory + AppUi.GetTitle() + logFileName;
-        string separator = "\r\r";
-        System.IO.File.WriteAllText(logPath, exception.Message + separator + exception.StackTrace);
-        string errorPrefix = "ERROR:\r\r";
-        System.Windows.Forms.MessageBox.Show(errorPrefix + exception.Message, AppUi.GetTitle(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+        string logPath = AppPaths.GeoLite2Directory + AppUi.GetTitle() + "Error.txt";
+        System.IO.File.WriteAllText(logPath, exception.Message + "\r\r" + exception.StackTrace);
+        System.Windows.Forms.MessageBox.Show("ERROR:\r\r" + exception.Message, AppUi.GetTitle(), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
         System.Windows.Forms.Application.Exit();
     }
 }

@@ -9,8 +9,7 @@ internal static class FactoryCache<T>
     {
         if (!factories.TryGetValue(type, out var value))
         {
-            var factory = TypeExtensions.CreateConstructorDelegate(type, typeof(Func<T, object>));
-            value = (Func<T, object>)(object)factory;
+            value = (Func<T, object>)TypeExtensions.CreateConstructorDelegate(type, typeof(Func<T, object>));
             factories.TryAdd(type, value);
         }
         return value(argument);

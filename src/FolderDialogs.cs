@@ -7,10 +7,7 @@ static class FolderDialogs
 {
 	public static bool CreateUniqueFolder(string initialPath, string tableName, out string folderPath)
 	{
-		FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
-		folderBrowser.SelectedPath = initialPath;
-
-		using(FolderBrowserDialog browser = folderBrowser)
+		using(FolderBrowserDialog browser = new FolderBrowserDialog { SelectedPath = initialPath })
 		{
 			if(browser.ShowDialog() == DialogResult.OK)
 			{

@@ -29,8 +29,7 @@ sealed class GridReference : CodedText
 
     public override string ToString()
     {
-        string lineFormat = "{0}~{1}~{2}~{3}";
-        return System.String.Format(lineFormat, Code, Name, Slot.Major, Slot.Minor);
+        return System.String.Format("{0}~{1}~{2}~{3}", Code, Name, Slot.Major, Slot.Minor);
     }
 
     /// <summary>

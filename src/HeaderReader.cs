@@ -29,11 +29,11 @@ internal sealed class HeaderReader : StreamReader
     {
         using (StreamReader streamReader = File.OpenText(path))
         {
-            string text = streamReader.ReadLine();
-            string text2 = streamReader.ReadLine();
-            if (text != null && text == StringDecoder.Decode(-1747116828) && text2 != null)
+            string header = streamReader.ReadLine();
+            string firstRow = streamReader.ReadLine();
+            if (header != null && header == StringDecoder.Decode(-1747116828) && firstRow != null)
             {
-                return Enumerable.Count(text2, (char character) => character == '~') == 17;
+                return firstRow.Count(character => character == '~') == 17;
             }
             return false;
         }

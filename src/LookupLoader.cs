@@ -11,7 +11,7 @@ internal static class LookupLoader
 
 	static LookupLoader()
 	{
-		if (!SqliteHelper.QueryFile(AppPaths.CategoriesFile, StringDecoder.Decode(-1747112081), new Action<DataTable>(LookupLoader.LoadRows)))
+		if (!SqliteHelper.QueryFile(AppPaths.CategoriesFile, StringDecoder.Decode(-1747112081), LookupLoader.LoadRows))
 		{
 			LookupLoader.GroupedNames = new Dictionary<int, string[]>(0);
 			LookupLoader.CodeNames = new Dictionary<string, string>(0, StringComparer.Ordinal);
@@ -23,16 +23,16 @@ internal static class LookupLoader
 		DataRowCollection rows = table.Rows;
 		LookupLoader.GroupedNames = new Dictionary<int, string[]>(rows.Count);
 		LookupLoader.CodeNames = new Dictionary<string, string>(rows.Count, StringComparer.Ordinal);
-		IEnumerable<IGrouping<int, string>> enumerable = from dataRow in DataTableHelpers.AsRowEnumerable(table)
+		IEnumerable<IGrouping<int, string>> groups = from dataRow in DataTableHelpers.AsRowEnumerable(table)
 		group (string)dataRow[1] by (int)dataRow[0];
-		foreach (IGrouping<int, string> current in enumerable)
+		foreach (IGrouping<int, string> group in groups)
 		{
-			LookupLoader.GroupedNames.Add(current.Key, current.ToArray<string>());
+			LookupLoader.GroupedNames.Add(group.Key, group.ToArray());
 		}
 		for (int i = 0; i < rows.Count; i++)
 		{
-			DataRow dataRow2 = rows[i];
-			LookupLoader.CodeNames.Add((string)dataRow2[1], (string)dataRow2[2]);
+			DataRow row = rows[i];
+			LookupLoader.CodeNames.Add((string)row[1], (string)row[2]);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using Telerik.WinControls.Data;
 
 internal sealed class MultiValueFilter : FilterBase
@@ -11,10 +10,9 @@ internal sealed class MultiValueFilter : FilterBase
     {
         SetFilterName(StringDecoder.Decode(-1747115626));
         Operator = FilterOperator.Contains;
-        values = Enumerable.ToArray(Enumerable.Where(Enumerable.Distinct(searchValues, StringComparer.Ordinal), (Func<string, bool>)((string value) => !string.IsNullOrWhiteSpace(value))));
+        values = searchValues.Distinct(StringComparer.Ordinal).Where(value => !string.IsNullOrWhiteSpace(value)).ToArray();
     }
 
-    [SpecialName]
     public override FilterDescriptor GetFilter()
     {
         if (values.Length == 0)
@@ -35,13 +33,13 @@ internal sealed class MultiValueFilter : FilterBase
         {
             for (var i = 0; i < values.Length; i++)
             {
-                var compositeFilterDescriptor2 = new CompositeFilterDescriptor
+                var pair = new CompositeFilterDescriptor
                 {
                     LogicalOperator = FilterLogicalOperator.Or
                 };
-                compositeFilterDescriptor2.FilterDescriptors.Add(StringDecoder.Decode(-1747115626), Operator, values[i]);
-                compositeFilterDescriptor2.FilterDescriptors.Add(StringDecoder.Decode(-1747115644), Operator, values[i]);
-                compositeFilterDescriptor.FilterDescriptors.Add(compositeFilterDescriptor2);
+                pair.FilterDescriptors.Add(StringDecoder.Decode(-1747115626), Operator, values[i]);
+                pair.FilterDescriptors.Add(StringDecoder.Decode(-1747115644), Operator, values[i]);
+                compositeFilterDescriptor.FilterDescriptors.Add(pair);
             }
         }
         return compositeFilterDescriptor;

@@ -10,7 +10,7 @@ internal static class NetworkTable
 
 	static NetworkTable()
 	{
-		if (!SqliteHelper.QueryFile(AppPaths.UnitsFile, StringDecoder.Decode(-1747112081), new Action<DataTable>(NetworkTable.LoadEntries)))
+		if (!SqliteHelper.QueryFile(AppPaths.UnitsFile, StringDecoder.Decode(-1747112081), NetworkTable.LoadEntries))
 		{
 			NetworkTable.Entries = new Dictionary<int, CodePair>(0);
 			NetworkTable.CodeMap = new Dictionary<int, int>(0);
@@ -25,9 +25,9 @@ internal static class NetworkTable
 		for (int i = 0; i < rows.Count; i++)
 		{
 			DataRow dataRow = rows[i];
-			int num = (int)dataRow[0];
-			NetworkTable.Entries.Add(num, CodePair.Of((int)dataRow[1], (int)dataRow[2]));
-			NetworkTable.CodeMap.Add(num, (int)dataRow[3]);
+			int code = (int)dataRow[0];
+			NetworkTable.Entries.Add(code, CodePair.Of((int)dataRow[1], (int)dataRow[2]));
+			NetworkTable.CodeMap.Add(code, (int)dataRow[3]);
 		}
 	}
 }

@@ -9,27 +9,27 @@ internal static class SchemaMigrator
 	public static void ApplySchemaUpgrade(SQLiteConnection connection)
 	{
 		SQLiteCommand sqliteCommand;
-		bool flag;
-		bool flag2;
-		bool flag3;
-		int num;
-		SchemaMigrator.ReadSchemaFlags(connection, out flag, out flag2, out flag3, out num);
+		bool hasLocation;
+		bool hasVoice;
+		bool hasSms;
+		int count;
+		SchemaMigrator.ReadSchemaFlags(connection, out hasLocation, out hasVoice, out hasSms, out count);
 		sqliteCommand = connection.CreateCommand();
 		try
 		{
 			sqliteCommand.CommandText = StringDecoder.Decode(-1747121511);
 			sqliteCommand.ExecuteNonQuery();
-			if (flag)
+			if (hasLocation)
 			{
 				sqliteCommand.CommandText = StringDecoder.Decode(-1747121496);
 				sqliteCommand.ExecuteNonQuery();
 			}
-			if (flag2)
+			if (hasVoice)
 			{
 				sqliteCommand.CommandText = StringDecoder.Decode(-1747121417);
 				sqliteCommand.ExecuteNonQuery();
 			}
-			if (flag3)
+			if (hasSms)
 			{
 				sqliteCommand.CommandText = StringDecoder.Decode(-1747121604);
 				sqliteCommand.ExecuteNonQuery();
@@ -39,7 +39,7 @@ internal static class SchemaMigrator
 		{
 			if (sqliteCommand != null)
 			{
-				((IDisposable)sqliteCommand).Dispose();
+				sqliteCommand.Dispose();
 			}
 		}
 	}
@@ -47,27 +47,27 @@ internal static class SchemaMigrator
 	public static void ApplySchemaDowngrade(SQLiteConnection connection)
 	{
 		SQLiteCommand sqliteCommand;
-		bool flag;
-		bool flag2;
-		bool flag3;
-		int num;
-		SchemaMigrator.ReadSchemaFlags(connection, out flag, out flag2, out flag3, out num);
+		bool hasLocation;
+		bool hasVoice;
+		bool hasSms;
+		int count;
+		SchemaMigrator.ReadSchemaFlags(connection, out hasLocation, out hasVoice, out hasSms, out count);
 		sqliteCommand = connection.CreateCommand();
 		try
 		{
 			sqliteCommand.CommandText = StringDecoder.Decode(-1747121599);
 			sqliteCommand.ExecuteNonQuery();
-			if (flag)
+			if (hasLocation)
 			{
 				sqliteCommand.CommandText = StringDecoder.Decode(-1747121250);
 				sqliteCommand.ExecuteNonQuery();
 			}
-			if (flag2)
+			if (hasVoice)
 			{
 				sqliteCommand.CommandText = StringDecoder.Decode(-1747121231);
 				sqliteCommand.ExecuteNonQuery();
 			}
-			if (flag3)
+			if (hasSms)
 			{
 				sqliteCommand.CommandText = StringDecoder.Decode(-1747121205);
 				sqliteCommand.ExecuteNonQuery();
@@ -77,7 +77,7 @@ internal static class SchemaMigrator
 		{
 			if (sqliteCommand != null)
 			{
-				((IDisposable)sqliteCommand).Dispose();
+				sqliteCommand.Dispose();
 			}
 		}
 	}

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using Telerik.WinControls.Data;
 
 internal sealed class SimpleFilter : FilterSource
@@ -37,7 +36,6 @@ internal sealed class SimpleFilter : FilterSource
         }
     }
 
-    [SpecialName]
     public override FilterDescriptor GetFilter()
     {
         return filter;

@@ -10,8 +10,8 @@ internal static class SqliteHelper
         {
             // Reading InteropVersion forces the native interop library to load, so a missing or
             // mismatched native DLL surfaces here as an exception.
-            string _ = System.Data.SQLite.SQLiteConnection.InteropVersion;
-            return !string.IsNullOrEmpty(_);
+            string version = System.Data.SQLite.SQLiteConnection.InteropVersion;
+            return !string.IsNullOrEmpty(version);
         }
         catch
         {
@@ -34,13 +34,13 @@ internal static class SqliteHelper
             value = StringDecoder.Decode(-1747120928) + value;
         }
 
-        System.Data.SQLite.SQLiteConnectionStringBuilder _ = new()
+        System.Data.SQLite.SQLiteConnectionStringBuilder builder = new()
         {
             DataSource = value.Replace('\\', System.IO.Path.DirectorySeparatorChar),
             SyncMode = System.Data.SQLite.SynchronizationModes.Off,
             JournalMode = System.Data.SQLite.SQLiteJournalModeEnum.Off
         };
-        return _.ToString();
+        return builder.ToString();
     }
 
     /// <summary>

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using G=System.Collections.Generic;
-using SDT=System.Data.DataTable;
+using System.Data;
 using static StringDecoder;
 using static CodedLabel;
 
@@ -13,7 +12,7 @@ using static CodedLabel;
 /// </summary>
 internal static class ValueClassifier
 {
-    private static G::Dictionary<string, NamedEntry> lookup;
+    private static Dictionary<string, NamedEntry> lookup;
 
     static ValueClassifier()
     {
@@ -21,7 +20,7 @@ internal static class ValueClassifier
         // call TryGetValue without a null check.
         if (!SqliteHelper.QueryFile(AppPaths.SettingsFile, Decode(-1747112081), LoadLookup))
         {
-            lookup = new G::Dictionary<string, NamedEntry>(0, StringComparer.Ordinal);
+            lookup = new Dictionary<string, NamedEntry>(0, StringComparer.Ordinal);
         }
     }
 
@@ -350,10 +349,10 @@ internal static class ValueClassifier
     /// Dictionary.Add throws on a duplicate key, so repeated keys in the table make the whole load
     /// fail.
     /// </summary>
-    internal static void LoadLookup(SDT table)
+    internal static void LoadLookup(DataTable table)
     {
         var rows = table.Rows;
-        lookup = new G::Dictionary<string, NamedEntry>(rows.Count, StringComparer.Ordinal);
+        lookup = new Dictionary<string, NamedEntry>(rows.Count, StringComparer.Ordinal);
         for (int index = 0; index < rows.Count; index++)
         {
             var row = rows[index];

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SD=System.Data;
-using SDT=System.Data.DataTable;
-using G=System.Collections.Generic;
+using System.Data;
 using static StringDecoder;
 
 /// <summary>
@@ -11,23 +9,23 @@ using static StringDecoder;
 /// </summary>
 internal static class ValueLookup
 {
-    public static G::Dictionary<int, CodePair> Items;
+    public static Dictionary<int, CodePair> Items;
     static ValueLookup()
     {
         // A failed query leaves an empty map, so lookups miss instead of hitting a null reference.
         if (!SqliteHelper.QueryFile(AppPaths.KeymapFile, Decode(-1747112081), LoadItems))
         {
-            Items = new G::Dictionary<int, CodePair>(0);
+            Items = new Dictionary<int, CodePair>(0);
         }
     }
 
-    internal static void LoadItems(SDT table)
+    internal static void LoadItems(DataTable table)
     {
         var keyColumn = table.Columns[Decode(-1747118163)];
         var firstColumn = table.Columns[Decode(-1747118170)];
         var secondColumn = table.Columns[Decode(-1747118123)];
         var rows = table.Rows;
-        Items = new G::Dictionary<int, CodePair>(rows.Count);
+        Items = new Dictionary<int, CodePair>(rows.Count);
         for (int index = 0; index < rows.Count; index++)
         {
             var row = rows[index];
