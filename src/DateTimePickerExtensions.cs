@@ -3,8 +3,7 @@ static class DateTimePickerExtensions
     public static void StyleAsDateInput(this Telerik.WinControls.UI.RadDateTimePicker picker)
     {
         picker.DateTimePickerElement.TextBoxElement.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
-        string dateFormat = "dd-MMM-yyyy";
-        picker.CustomFormat = dateFormat;
+        picker.CustomFormat = "dd-MMM-yyyy";
         picker.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
     }
 

@@ -12,22 +12,8 @@ static class SpreadsheetExporter
     /// </summary>
     static SpreadsheetExporter()
     {
-        string csvExtension = "*.csv";
-        string htmlExtension = "*.htm*";
-        string odsExtension = "*.ods";
-        string pdfExtension = "*.pdf";
-        string xlsExtension = "*.xls";
-        string xlsxExtension = "*.xlsx";
-        string xpsExtension = "*.xps";
-        SpreadsheetExporter.FileExtensions = new string[]{csvExtension, htmlExtension, odsExtension, pdfExtension, xlsExtension, xlsxExtension, xpsExtension};
-        string csvFilter = "CSV (*.csv)|*.csv";
-        string htmlFilter = "HTML (*.htm*)|*.htm;*.html;*.mht";
-        string odsFilter = "OpenDocument Spreadsheet (*.ods)|*.ods";
-        string pdfFilter = "PDF (*.pdf)|*.pdf";
-        string xlsFilter = "Excel 97-2003 Workbook (*.xls)|*.xls";
-        string xlsxFilter = "Excel Workbook (*.xlsx)|*.xlsx";
-        string xpsFilter = "XML Paper Specification (*.xps)|*.xps";
-        SpreadsheetExporter.FileFilters = new string[]{csvFilter, htmlFilter, odsFilter, pdfFilter, xlsFilter, xlsxFilter, xpsFilter};
+        SpreadsheetExporter.FileExtensions = new string[]{"*.csv", "*.htm*", "*.ods", "*.pdf", "*.xls", "*.xlsx", "*.xps"};
+        SpreadsheetExporter.FileFilters = new string[]{"CSV (*.csv)|*.csv", "HTML (*.htm*)|*.htm;*.html;*.mht", "OpenDocument Spreadsheet (*.ods)|*.ods", "PDF (*.pdf)|*.pdf", "Excel 97-2003 Workbook (*.xls)|*.xls", "Excel Workbook (*.xlsx)|*.xlsx", "XML Paper Specification (*.xps)|*.xps"};
         SpreadsheetExporter.wrappedColumns = new System.Collections.Generic.HashSet<int>();
         string licenseKey = "FREE-LIMITED-KEY";
         GemBox.Spreadsheet.SpreadsheetInfo.SetLicense(licenseKey);
@@ -182,8 +168,7 @@ static class SpreadsheetExporter
                         if (value is System.DateTime)
                         {
                             System.DateTime date = (System.DateTime)value;
-                            string dateFormat = "dd-MMM-yyyy";
-                            e.ExcelCellValue = date.ToString(dateFormat);
+                            e.ExcelCellValue = date.ToString("dd-MMM-yyyy");
                             return;
                         }
                     }
@@ -195,8 +180,7 @@ static class SpreadsheetExporter
                             if (value is System.DateTime)
                             {
                                 System.DateTime dateTime = (System.DateTime)value;
-                                string dateTimeFormat = "dd-MMM-yyyy HH:mm";
-                                e.ExcelCellValue = dateTime.ToString(dateTimeFormat);
+                                e.ExcelCellValue = dateTime.ToString("dd-MMM-yyyy HH:mm");
                             }
                         }
                     }
@@ -207,15 +191,13 @@ static class SpreadsheetExporter
             sheetName = table.TableName;
             if (properties.ContainsKey("name") == true)
             {
-                string nameKey = "name";
-                sheetName = (string)properties[nameKey];
+                sheetName = (string)properties["name"];
             }
             else
             {
                 if (properties.ContainsKey("Description") == true)
                 {
-                    string descriptionKey = "Description";
-                    sheetName = (string)properties[descriptionKey];
+                    sheetName = (string)properties["Description"];
                 }
             }
             // Excel refuses sheet names longer than 31 characters, so the name is cut before the
@@ -228,11 +210,7 @@ static class SpreadsheetExporter
             // example "Worksheet3" when two sheets already exist.
             if (System.String.IsNullOrWhiteSpace(sheetName) == true || workbook.Worksheets.Contains(sheetName) == true)
             {
-                string sheetPrefix = "Worksheet";
-                int sheetCount = workbook.Worksheets.Count;
-                int sheetNumber = sheetCount + 1;
-                string sheetSuffix = sheetNumber.ToString();
-                sheetName = sheetPrefix + sheetSuffix;
+                sheetName = "Worksheet" + (workbook.Worksheets.Count + 1);
             }
             // Add a new worksheet.
             sheet = workbook.Worksheets.Add(sheetName);
@@ -352,8 +330,7 @@ static class SpreadsheetExporter
         }
         if (showDialog == true)
         {
-            string savedMessageKey = "AllLat-LongSaved";
-            PromptOpenFile(savedMessageKey, filePath);
+            PromptOpenFile("AllLat-LongSaved", filePath);
         }
         return true;
     }

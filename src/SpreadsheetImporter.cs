@@ -552,10 +552,8 @@ static class SpreadsheetImporter
         File.Delete(targetFile);
         var script = string.Format("function ConvertHTMLToXLSX(sh, sp, sd) {{ wb=sh.BrowserDocument; wb.Saveas(sp+sd, 39); }}\r\nwsh = new ActiveXObject('WScript.Shell'); app = wsh.CreateObject('InternetExplorer.Application');app.visible=false;url='{0}';app.Navigate(url);while(app.busy || app.Document==null || app.Document.readyState!='complete') WScript.Sleep(100);ConvertHTMLToXLSX(app,'', '{1}');app.Quit(0);", EscapeScriptString(sourceFile), EscapeScriptString(targetFile));
         System.IO.File.WriteAllText(scriptFile, script);
-        var scriptHost = "cscript.exe";
-
         var process = new Process();
-        process.StartInfo.FileName = scriptHost;
+        process.StartInfo.FileName = "cscript.exe";
         process.StartInfo.Arguments = string.Format("\"{0}\"", scriptFile);
         process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
         process.Start();
@@ -602,12 +600,11 @@ static class SpreadsheetImporter
     {
         fileName = string.Empty;
         table = null;
-        var openDialog = new OpenFileDialog()
+        using (var dialog = new OpenFileDialog()
         {
             Title = "Open File",
             Filter = "All Supported Files|*.XLS;*.XLSX;*.CSV;*.PDF;*.HTML;*.HTM;*.HTML5;*.XML|Spreadsheet|*.XLS;*.XLSX|Comma-Separated Values|*.CSV|Portable Document Format|*.PDF|Hypertext Markup Language|*.HTML;*.HTM|HTML5|*.HTML5|Extensible Markup Language|*.XML"
-        };
-        using (var dialog = openDialog)
+        })
         {
             if (dialog.ShowDialog() != DialogResult.OK)
             {
