@@ -41,7 +41,7 @@ internal static class ValueClassifier
             case 3: return IspLocator.Parse(text);
             case 6: return CodeLocator.Deserialize(text);
             case 7: return TaggedEntry.Parse(text);
-            case 8: return TrunkParser.Parse(text);
+            case 8: return TrunkEntry.Parse(text);
             case 9: return FallbackEntry.FromString(text);
             case 10: return GridReference.Deserialize(text);
             case 0: return CodedLabel.FromString(text);
@@ -289,7 +289,7 @@ internal static class ValueClassifier
                 {
                     return true;
                 }
-                if (TrunkParser.TryParse(text, out value, false))
+                if (TrunkEntry.TryParse(text, out value, false))
                 {
                     return true;
                 }

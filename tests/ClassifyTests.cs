@@ -41,7 +41,7 @@ public class ClassifyTests
 		Assert.Equal("Police", Assert.IsType<TaggedEntry>(Parse("100", out _)).Name);
 		Assert.Equal(string.Empty, Assert.IsType<TaggedEntry>(Parse("199", out _)).Name);
 		Assert.IsType<FallbackEntry>(Parse("18001234567", out _));
-		var trunk = Assert.IsType<TrunkParser>(Parse("1400123456", out _));
+		var trunk = Assert.IsType<TrunkEntry>(Parse("1400123456", out _));
 		Assert.Equal(140, trunk.Code);
 		Assert.Equal("Telemarketing", trunk.Name);
 		Assert.Same(CodedLabel.Unknown, Parse("4123456", out _));

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-sealed class TrunkParser : CodedText
+sealed class TrunkEntry : CodedText
 {
 	/// <summary>
 	/// Series prefix (2 to 5 digits) to its name; empty when the table cannot be read.
 	/// </summary>
 	static readonly Dictionary<int, string> series = new Dictionary<int, string>();
 
-	static TrunkParser()
+	static TrunkEntry()
 	{
 		SqliteHelper.QueryFile(AppPaths.AdministrativeDataFile, "SELECT prefix, name FROM TrunkSeries;", table =>
 		{
@@ -21,7 +21,7 @@ sealed class TrunkParser : CodedText
 		});
 	}
 
-	private TrunkParser()
+	private TrunkEntry()
 	{
 		Kind = 8;
 	}
@@ -42,7 +42,7 @@ sealed class TrunkParser : CodedText
 			int code = IntNumberParser.ParseInt(text, 0, length);
 			if (series.TryGetValue(code, out string name))
 			{
-				value = new TrunkParser { Code = code, Name = name };
+				value = new TrunkEntry { Code = code, Name = name };
 				return true;
 			}
 		}
@@ -57,9 +57,9 @@ sealed class TrunkParser : CodedText
 	/// <summary>
 	/// Expects "code~text"; input without a tilde throws.
 	/// </summary>
-	public static TrunkParser Parse(string text)
+	public static TrunkEntry Parse(string text)
 	{
 		string[] parts = text.Split('~');
-		return new TrunkParser { Code = IntNumberParser.ParseInt(parts[0]), Name = parts[1] };
+		return new TrunkEntry { Code = IntNumberParser.ParseInt(parts[0]), Name = parts[1] };
 	}
 }
